@@ -1,0 +1,6 @@
+namespace CommonRegister.HelpersInternal
+{
+    internal class GAConst
+    {
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+namespace CommonRegister.Views.ViewControls
+{
+    /// <summary>
+    /// AccountOrders.xaml 的交互逻辑
+    /// </summary>
+    public partial class AccountOrders : ViewControlBase
+    {
+        public AccountOrders()
+        {
+            InitializeComponent();
+            // Takes the view model from the locator in its own resources so nested views share the
+            // top-level data context.
+            this.DataContext = (this.Resources["Locator"] as ViewModels.ViewModelLocator).AccountInfoViewModel;//对于多层嵌套页面 这样设置datacontext为顶层
+
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace CommonRegister.Views.ViewControls
+{
+    /// <summary>
+    /// CtlNoData.xaml 的交互逻辑
+    /// </summary>
+    public partial class CtlNoData : ViewControlBase
+    {
+    }
+}

@@ -1,0 +1,26 @@
+using Newtonsoft.Json.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using TS.Base;
+using IxdeNia.Controls;
+using IxdeNia.Helpers;
+using IxdeNia.ViewModel;
+
+namespace IxdeNia.Views
+{
+    /// <summary>
+    /// ActivationAndOrderDetailView.xaml 的交互逻辑
+    /// </summary>
+    public partial class ActivationAndOrderDetailView : Window
+    {
+        /// <summary>
+        /// Handles a left press anywhere on the window. DragMove lets the user move it by mouse,
+        /// since these windows are borderless.
+        /// </summary>
+        private void ActivationAndOrderDetail_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            DragMove();
+        }
+    }
+}

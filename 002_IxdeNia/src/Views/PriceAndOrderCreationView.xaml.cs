@@ -1,0 +1,39 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using IxdeNia.Helpers;
+
+namespace IxdeNia.Views
+{
+    public partial class PriceAndOrderCreationView : Window
+    {
+        public PriceAndOrderCreationView()
+        {
+            this.InitializeComponent();
+            PriveDex.SetWinFontFamily(this);
+        }
+        private void PriceAndOrderCreation_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            this.DragMove();
+        }
+        private void PriceAndOrderCreation_Loaded(object sender, RoutedEventArgs e)
+        {
+            // With no banner set, the window stays narrow. In both widths the window is 8 wider
+            // than WinMask (890 vs 882, 1130 vs 1122).
+            if (PriveDex.OrderPriceWinBanner == null)
+            {
+                this.WinMask.Width = 882;
+                this.MinWidth = 890;
+                this.MaxWidth = 891;
+                return;
+            }
+            // Widens by 240 to make room for the banner in contentPresenter, which sits to the
+            // left of the order controls.
+            this.WinMask.Width = 1122;
+            this.MinWidth = 1130;
+            this.MaxWidth = 1131;
+            this.contentPresenter.Content = PriveDex.OrderPriceWinBanner;
+            return;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace SignerManger
+{
+	public class SignerMangerWrapper : IDisposable
+	{
+		protected unsafe iTunesAPI.iTunesUser* m_iTunesUser = Module1.abq();
+
+		public unsafe SignerMangerWrapper()
+		{
+		}
+
+		private unsafe void ReleaseUser()
+		{
+			iTunesAPI.iTunesUser* iTunesUser = this.m_iTunesUser;
+			if (iTunesUser != null)
+			{
+				Module1.abp((void*)iTunesUser);
+				// Clearing the pointer makes later Dispose calls skip the release, so it happens
+				// once.
+				this.m_iTunesUser = null;
+			}
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			// Only an explicit Dispose releases the user.
+			if (!disposing)
+			{
+				return;
+			}
+			this.ReleaseUser();
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}
