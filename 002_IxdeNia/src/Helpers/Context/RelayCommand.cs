@@ -64,4 +64,41 @@ namespace IxdeNia.Helpers.Context
             _execute((T)parameter);
         }
     }
+
+    /// <summary>
+    /// 无参数的委托命令
+    /// </summary>
+    public sealed class RelayCommand : ICommand
+    {
+        private readonly Action _execute = null;
+        private readonly Func<bool> _canExecute = null;
+
+        public event EventHandler CanExecuteChanged
+        {
+            add
+            {
+                CommandManager.RequerySuggested += value;
+            }
+            remove
+            {
+                CommandManager.RequerySuggested -= value;
+            }
+        }
+
+        public RelayCommand(Action execute, Func<bool> canExecute = null)
+        {
+            _execute = execute ?? throw new ArgumentNullException("execute");
+            _canExecute = canExecute;
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return _canExecute == null ? true : _canExecute();
+        }
+
+        public void Execute(object parameter)
+        {
+            _execute();
+        }
+    }
 }
