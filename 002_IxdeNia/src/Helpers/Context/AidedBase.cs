@@ -58,6 +58,11 @@ namespace IxdeNia.Helpers.Context
 		internal static Dictionary<string, string> OldParamenter { get; set; }
 
 		/// <summary>
+		/// Address of the product packages of a pid, after PurchaseApi.HttpUrl
+		/// </summary>
+		internal static string ProductPackageProductid { get; } = "product/package";
+
+		/// <summary>
 		/// Starts the same state that InitData resets, so the properties are never null before the
 		/// first reset.
 		/// </summary>
@@ -123,6 +128,23 @@ namespace IxdeNia.Helpers.Context
 			catch (Exception ex)
 			{
 				LogProt?.Error(IxdeNia.Helpers.Context.TC_.Common.AidedBase.Method(19436), ex);
+			}
+		}
+
+		/// <summary>
+		/// Set the value of the style resource in place
+		/// </summary>
+		/// <param name="resourceKey">Resource KEY</param>
+		/// <param name="resourceValue">Resource Value</param>
+		internal static void SetResource(string resourceKey, object resourceValue)
+		{
+			try
+			{
+				Application.Current.Resources[resourceKey] = resourceValue;
+			}
+			catch (Exception ex)
+			{
+				LogProt?.Error("SetResource " + resourceKey, ex);
 			}
 		}
 
