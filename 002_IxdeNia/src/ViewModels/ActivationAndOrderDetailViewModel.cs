@@ -236,6 +236,15 @@ namespace IxdeNia.ViewModels
             }
         }
         /// <summary>
+        /// 订单支付成功后打开：填入订单信息并开始激活
+        /// </summary>
+        /// <param name="order">订单信息</param>
+        public ActivationAndOrderDetailViewModel(OrderInformation order)
+        {
+            InitOrderDetail(order);
+        }
+
+        /// <summary>
         /// 初始化激活/订单信息
         /// </summary>
         /// <param name="order">订单信息</param>

@@ -5,7 +5,7 @@ using System.Windows.Input;
 using TS.Base;
 using IxdeNia.Controls;
 using IxdeNia.Helpers;
-using IxdeNia.ViewModel;
+using IxdeNia.ViewModels;
 
 namespace IxdeNia.Views
 {

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using TS.Base;
-using IxdeNia.OrderServices;
+using IxdeNia.Services;
 
 namespace IxdeNia.Views
 {
