@@ -160,7 +160,7 @@ namespace CommonRegister.Helpers
             try
             {
                 var logger = _logger;
-                logger?.Log(obj);
+                logger?.Log(obj?.ToString());
             }
             catch
             { }

@@ -645,8 +645,8 @@ namespace CommonRegister.Helpers
             if (code == (int)EnumResultType.ExceedLimit)
             {
                 message = CommonRegister.HelpersInternal.ViewHelper.GetResource("IDC_BUTTON_EXCEED_LIMIT_MESSAGE");
-                label2 = CommonRegister.HelpersInternal.ViewHelper.GetResource("IDC_BUTTON_Renewal_MESSAGE");
-                label1 = CommonRegister.HelpersInternal.ViewHelper.GetResource("IDC_BUTTON_LOGOUT");
+                label1 = CommonRegister.HelpersInternal.ViewHelper.GetResource("IDC_BUTTON_Renewal_MESSAGE");
+                label2 = CommonRegister.HelpersInternal.ViewHelper.GetResource("IDC_BUTTON_LOGOUT");
             }
             else if (code == (int)EnumResultType.DeviceLimit)
             {
@@ -659,7 +659,7 @@ namespace CommonRegister.Helpers
             }
 
             var view = new CommonRegister.Views.ViewControls.MessageBoxView(message, label1, label2);
-            CommonRegister.HelpersInternal.DialogHelper.ShowDialog(view, height: 522);
+            CommonRegister.HelpersInternal.DialogHelper.ShowDialog(view, width: 522);
 
             if (code == (int)EnumResultType.ExceedLimit)
             {

@@ -1,3 +1,4 @@
+using CommonRegister.Configs;
 using CommonRegister.HelpersInternal;
 using CommonRegister.Models;
 using CommonRegister.ViewModels;

@@ -6,7 +6,6 @@ using CommonRegister.Configs;
 using CommonRegister.Models;
 using CommonRegister.HelpersInternal;
 using CommonRegister.ViewModels;
-using CommonRegister.Extensions;
 using System.Windows;
 using CommonRegister.Views.ViewControls;
 namespace CommonRegister.Helpers
@@ -126,7 +125,7 @@ namespace CommonRegister.Helpers
             // If the sign-in view is already open, the dialog is not stacked on top of it.
             // ResultValue is set to 0 on the event's view data, so the result is passed back to
             // the raiser.
-            if (CommonRegister.HelpersInternal.DialogHelper.IsShowing(typeof(CommonRegister.Views.ViewControls.LogOnView)))
+            if (CommonRegister.HelpersInternal.DialogHelper.IsShowing(typeof(CommonRegister.Views.ViewControls.LogonView)))
             {
                 viewData.ResultValue = 0;
                 return;

@@ -14,6 +14,12 @@ namespace CommonRegister.HelpersInternal
     /// </summary>
     class HttpClientHelper
     {
+        /// <summary>
+        /// The client environment named to the account service in the CommunicationEnvironment
+        /// header.
+        /// </summary>
+        internal const string CommunicationEnvironment = "Windows";
+
         static HttpClientHelper()
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12; 

@@ -1,6 +1,5 @@
 using CommonRegister.Helpers;
 using CommonRegister.Models.HttpJsons;
-using RegisterAndLog;
 using TS.MvvmLight;
 
 namespace CommonRegister.Models

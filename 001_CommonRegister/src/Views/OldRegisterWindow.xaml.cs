@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using CommonRegister.ViewModels;
-using CommonRegister.UserControls;
 using CommonRegister.Helpers;
 using DllWrapper.Weblog;
 

@@ -12,6 +12,13 @@ namespace CommonRegister.Web
         /// <summary>The _browser.</summary>
         private readonly ExtendedWebBrowser _Browser;
 
+        /// <summary>Initializes a new instance of the <see cref="WebBrowserExtendedEvents"/> class.</summary>
+        /// <param name="browser">The browser the events are passed to.</param>
+        public WebBrowserExtendedEvents(ExtendedWebBrowser browser)
+        {
+            this._Browser = browser;
+        }
+
         /// <summary>The command state change.</summary>
         /// <param name="command">The command.</param>
         /// <param name="enable">The enable.</param>

@@ -6,7 +6,6 @@ using CommonRegister.Models.HttpJsons;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows;
-using TS.Base.Helpers;
 
 namespace CommonRegister.ViewModels.NewRegister
 {

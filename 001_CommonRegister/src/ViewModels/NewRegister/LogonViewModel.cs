@@ -699,7 +699,7 @@ namespace CommonRegister.ViewModels.NewRegister
         {
             var cancelText = "";
             var message = ViewHelper.GetResource("登录信息已失效，请重新登录");
-            DialogHelper.ShowSingtonDialog(new MessageBoxView(ViewHelper.GetResource("提示"), message, cancelText), 422d, "", null);
+            DialogHelper.ShowSingtonDialog(new MessageBoxView(message, ViewHelper.GetResource("提示"), cancelText), 422d, "", null);
         }
 
         #endregion

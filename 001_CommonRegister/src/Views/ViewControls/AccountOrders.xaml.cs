@@ -14,7 +14,7 @@ namespace CommonRegister.Views.ViewControls
             InitializeComponent();
             // Takes the view model from the locator in its own resources so nested views share the
             // top-level data context.
-            this.DataContext = (this.Resources["Locator"] as ViewModels.ViewModelLocator).AccountInfoViewModel;//对于多层嵌套页面 这样设置datacontext为顶层
+            this.DataContext = (this.Resources["Locator"] as ViewModelLocator).AccountInfoViewModel;//对于多层嵌套页面 这样设置datacontext为顶层
 
         }
     }

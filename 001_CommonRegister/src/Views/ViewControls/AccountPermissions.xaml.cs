@@ -1,5 +1,4 @@
-using CommonRegister.Models.Products;
-using CommonRegister.ViewModels.Info;
+using CommonRegister.ViewModels.NewRegister;
 using System.Windows;
 
 namespace CommonRegister.Views.ViewControls

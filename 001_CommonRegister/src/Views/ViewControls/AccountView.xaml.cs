@@ -1,6 +1,5 @@
 using CommonRegister.Helpers;
-using CommonRegister.Models.Products;
-using CommonRegister.ViewModels.Info;
+using CommonRegister.Configs;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,6 +1,7 @@
 using CommonRegister.Helpers;
 using CommonRegister.ViewModels;
 using CommonRegister.Web;
+using CommonRegister.Web.JSObj;
 using System;
 using System.Windows;
 using System.Windows.Threading;
@@ -14,6 +15,19 @@ namespace CommonRegister.Views.ViewControls
   {
     protected DateTime _beginLoad;
     protected bool _gaUploadFlag = false;
+
+    /// <summary>
+    /// The page's script reaches scriptObject as window.external; the page area is webHeight
+    /// high.
+    /// </summary>
+    public BrowserView(BuyObjForScript scriptObject, double webHeight)
+    {
+      InitializeComponent();
+      this.browser.ObjectForScripting = scriptObject;
+      this.gridWeb.Height = webHeight;
+      this.browser.DocumentComplete += Browser_NavigateSuccess;
+      this.browser.NavigateError += Browser_NavigateError;
+    }
 
     public override void OpenUrl(string url)
     {

@@ -8,6 +8,11 @@ namespace CommonRegister.Views.ViewControls
     /// </summary>
     public partial class CtlCircleButton : ViewControlBase
     {
+        public CtlCircleButton()
+        {
+            InitializeComponent();
+            SizeChanged += CtlCircleButton_SizeChanged;
+        }
 
         /// <summary>
         /// The clip is rebuilt on every size change so the circle keeps matching the current width

@@ -5,5 +5,9 @@ namespace CommonRegister.Views.ViewControls
     /// </summary>
     public partial class CtlNoData : ViewControlBase
     {
+        public CtlNoData()
+        {
+            InitializeComponent();
+        }
     }
 }

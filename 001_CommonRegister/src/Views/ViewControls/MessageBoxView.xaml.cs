@@ -9,6 +9,21 @@ namespace CommonRegister.Views.ViewControls
     public partial class MessageBoxView : ViewControlBase
     {
         /// <summary>
+        /// Shows message with an OK button (button two, answering true) labelled okText and a
+        /// cancel button (button one, answering false) labelled cancelText; a button with no text
+        /// is hidden.
+        /// </summary>
+        public MessageBoxView(string message, string okText, string cancelText)
+        {
+            InitializeComponent();
+            txtmsg.Text = message;
+            btn2.Content = okText;
+            btn2.Visibility = string.IsNullOrEmpty(okText) ? Visibility.Collapsed : Visibility.Visible;
+            btn1.Content = cancelText;
+            btn1.Visibility = string.IsNullOrEmpty(cancelText) ? Visibility.Collapsed : Visibility.Visible;
+        }
+
+        /// <summary>
         /// Calls the base first so the view model's load command still runs, then hides the host
         /// dialog's own close control.
         /// </summary>
