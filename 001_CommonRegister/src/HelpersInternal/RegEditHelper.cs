@@ -101,7 +101,7 @@ namespace CommonRegister.HelpersInternal
                         {
                             // Value names are stored encrypted; a name the decryption returns
                             // unchanged is taken as not encrypted by this helper and skipped.
-                            var value = ConvertHelper.AesDecrypt(s, "subkey", "AES");
+                            var value = ConvertHelper.AesDecrypt(s);
                             if (s != value)
                             {
                                 list.Add(value);
@@ -149,7 +149,7 @@ namespace CommonRegister.HelpersInternal
                         // The encrypted name becomes the value name; the stored data is just a
                         // marker, so only the name carries the entry and adding the same device
                         // twice leaves one entry.
-                        cryTextBox = ConvertHelper.AesEncrypt(name, "subkey", "AES");
+                        cryTextBox = ConvertHelper.AesEncrypt(name);
                         key.SetValue(cryTextBox, true);
                         LogHelper.WriteLog($"写入注册表子项:{cryTextBox}");
                     }
@@ -185,7 +185,7 @@ namespace CommonRegister.HelpersInternal
                     // The name is encrypted the same way as in AddRegisteryDevice so the value
                     // name matches; DeleteValue throws if it is absent, and that is caught and
                     // logged.
-                    data = ConvertHelper.AesEncrypt(name, "subkey", "AES");
+                    data = ConvertHelper.AesEncrypt(name);
                     registryKey.DeleteValue(data);
                 }
             }
