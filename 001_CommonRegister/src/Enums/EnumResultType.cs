@@ -22,7 +22,9 @@ namespace CommonRegister.Enums
         StatusError,
         NotLegal,
         PCLimited,
-        ExceedLimit,
+        /// <summary>The PCs the licence covers are used up: the limit ShowDeviceLimitDialog
+        /// offers to renew.</summary>
+        ExceedLimit = PCLimited,
         DeviceLimit = 200006,
         DeviceLimited = DeviceLimit,
         VertifyCodeError = 200007,
