@@ -1,5 +1,7 @@
 using System;
+using CommonRegister.Helpers;
 using CommonRegister.HelpersInternal;
+using CommonRegister.Models.HttpJsons;
 using Microsoft.Win32;
 using Xunit;
 
@@ -38,6 +40,19 @@ namespace Tests.CommonRegister
 
             Assert.Empty(RegEditHelper.GetRegistryDevices(_path, ""));
             Assert.Empty(RegEditHelper.GetRegistryDevices(_path, "other"));
+        }
+
+        [Fact]
+        public void ToolkitLogonInfoIsStoredEncryptedUnderItsNameAndRemovedOnSignOut()
+        {
+            ToolKitSupport.WriteLogonInfoToRegedit(new LogonResponseData { uid = "u-1", access_token = "t-1" }, _path);
+
+            Assert.Contains(RegEditHelper.ReginfoKey, Registry.LocalMachine.OpenSubKey(_path).GetValueNames());
+            Assert.Equal("t-1", ConvertHelper.DecrypteObject<LogonResponseData>(RegEditHelper.GetRegistryData(_path, RegEditHelper.ReginfoKey)).access_token);
+
+            ToolKitSupport.WriteLogonInfoToRegedit(null, _path);
+
+            Assert.Empty(RegEditHelper.GetRegistryData(_path, RegEditHelper.ReginfoKey));
         }
     }
 }

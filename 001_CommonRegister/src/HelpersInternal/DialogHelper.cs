@@ -152,7 +152,8 @@ namespace CommonRegister.HelpersInternal
 
         public static bool IsShowing(Type type)
         {
-            return _dicShowing.Keys.Contains(type);
+            // Singleton dialogs are keyed as DialogWvkBase, so their view is told by its type.
+            return _dicShowing.Keys.Contains(type) || _dicShowing.Values.Any(d => d.Dispatcher.Invoke(() => d.Content?.GetType()) == type);
         }
     }
 }

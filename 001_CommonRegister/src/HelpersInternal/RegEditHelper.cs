@@ -10,7 +10,7 @@ namespace CommonRegister.HelpersInternal
         /// <summary>
         /// 申报标志
         /// </summary>
-        internal static readonly string ReginfoKey;
+        internal static readonly string ReginfoKey = "RegInfo";
 
         /// <summary>
         /// 产品信息Key

@@ -379,7 +379,7 @@ namespace CommonRegister.ViewModels
 
         #region 成功或过期情况下注册信息
 
-        private RegisterInfoModel _infoModel;
+        private RegisterInfoModel _infoModel = new RegisterInfoModel();
 
         /// <summary>
         /// 注册相关信息

@@ -19,7 +19,7 @@ namespace CommonRegister.ViewModels
         {
             get;
             protected set;
-        }
+        } = Activator.CreateInstance<T>();
         /// <summary>
         /// 开始方法反馈
         /// </summary>

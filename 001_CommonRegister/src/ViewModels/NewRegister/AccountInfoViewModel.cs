@@ -75,8 +75,8 @@ namespace CommonRegister.ViewModels.NewRegister
                 sw.Start();
 
                 // Orders are sorted newest first by create_time before being stored; a response
-                // with a null orders array would throw here rather than yield null.
-                var result = HttpClientHelper.GetInfo<AccountOrdersResponseData>(token, AccountApi.OrdersApi, null, responsejson => Model.OrdersData = responsejson?.orders.OrderByDescending(x => x.create_time).ToArray());
+                // with no orders array yields null, the "no orders" state.
+                var result = HttpClientHelper.GetInfo<AccountOrdersResponseData>(token, AccountApi.OrdersApi, null, responsejson => Model.OrdersData = responsejson?.orders?.OrderByDescending(x => x.create_time).ToArray());
                 sw.Stop();
                 if (Model.OrdersData == null && sw.ElapsedMilliseconds < 2000)
                 {
