@@ -30,6 +30,21 @@ namespace CommonRegister.Views
             ShowGobackProperty = DependencyProperty.Register("ShowGoback", typeof(bool), typeof(DialogBase),
                 new PropertyMetadata(false));
         }
+
+        /// <summary>
+        /// The style and template come from BrowserHelper.xaml, which ResourceDictionaryHelper merges
+        /// into the application's resources; its back and close buttons, and the system commands,
+        /// reach the handlers below.
+        /// </summary>
+        public DialogBase()
+        {
+            SetResourceReference(StyleProperty, typeof(DialogBase));
+            CommandBindings.Add(new CommandBinding(NavigationCommands.BrowseBack, OnGoBack, OnCanGoBack));
+            CommandBindings.Add(new CommandBinding(SystemCommands.CloseWindowCommand, OnCloseWindow));
+            CommandBindings.Add(new CommandBinding(SystemCommands.MaximizeWindowCommand, OnMaximizeWindow, OnCanResizeWindow));
+            CommandBindings.Add(new CommandBinding(SystemCommands.RestoreWindowCommand, OnRestoreWindow, OnCanResizeWindow));
+            CommandBindings.Add(new CommandBinding(SystemCommands.MinimizeWindowCommand, OnMinimizeWindow, OnCanMinimizeWindow));
+        }
         #endregion
 
         #region Public properties

@@ -8,6 +8,12 @@ namespace CommonRegister.Views
 {
     public class DialogNormal : DialogBase
     {
+        public DialogNormal()
+        {
+            Loaded += DialogNormal_Loaded;
+            SizeChanged += DialogNormal_SizeChanged;
+        }
+
         private void DialogNormal_Loaded(object sender, RoutedEventArgs e)
         {
             // Layout runs right to left when the interface language is Arabic, otherwise left to
