@@ -68,6 +68,7 @@ namespace CommonRegister.ViewModels.NewRegister
             _registerSuccessVisible = Visibility.Collapsed;
             _emailEnable = true;
             _codeEnable = true;
+            _submitBuyBtnEnable = true;
             _loadingVisible = Visibility.Collapsed;
             _bannerVisibility = Visibility.Collapsed;
             _isTestVisible = Visibility.Collapsed;

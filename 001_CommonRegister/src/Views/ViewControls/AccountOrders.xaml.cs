@@ -12,9 +12,9 @@ namespace CommonRegister.Views.ViewControls
         public AccountOrders()
         {
             InitializeComponent();
-            // Takes the view model from the locator in its own resources so nested views share the
-            // top-level data context.
-            this.DataContext = (this.Resources["Locator"] as ViewModelLocator).AccountInfoViewModel;//对于多层嵌套页面 这样设置datacontext为顶层
+            // Takes the view model from the shared locator so nested views share the top-level data
+            // context.
+            this.DataContext = ViewModelLocator.Instance.AccountInfoViewModel;//对于多层嵌套页面 这样设置datacontext为顶层
 
         }
     }

@@ -11,6 +11,7 @@ namespace CommonRegister.Views.ViewControls
     public AccountPermissions()
     {
       InitializeComponent();
+      DataContext = accountViewModel;
     }
 
     /// <summary>

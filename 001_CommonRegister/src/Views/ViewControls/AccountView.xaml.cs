@@ -14,7 +14,7 @@ namespace CommonRegister.Views.ViewControls
     {
       InitializeComponent();
 
-      ((FrameworkElement)this.accountRoot).DataContext = ResourceDictionaryHelper.ProductInfo;
+      ((FrameworkElement)this.accountRoot).DataContext = ViewModelLocator.Instance.LogonViewModel;
 
       ((FrameworkElement)gdinfo).DataContext = ResourceDictionaryHelper.ProductInfo;
 

@@ -10,8 +10,8 @@ namespace CommonRegister.Views.ViewControls
         {
             InitializeComponent();
 
-            // All bindings in this view resolve against the shared locator instance.
-            DataContext = ViewModelLocator.Instance;
+            // All bindings in this view, and its load hook, reach the shared logon view model.
+            DataContext = ViewModelLocator.Instance.LogonViewModel;
         }
 
     }
