@@ -290,6 +290,9 @@ namespace CommonRegister.Helpers
                     // the view model instance is shared.
                     MainViewModel.Instance.EmailAddress = mail;
                     MainViewModel.Instance.RegisterCode = code;
+                    // The window restores these on loading while unregistered.
+                    MainViewModel.Instance.InitEmailAddress = mail;
+                    MainViewModel.Instance.InitRegisterCode = code;
 
                     //阿拉伯语界面从右向左显示
                     if (culture.TwoLetterISOLanguageName == "ar")
