@@ -117,7 +117,27 @@ namespace Tests.IxdeNia
             Assert.False(server._getVerifyCodeSuccess);
             Assert.Equal("403", PhoneVerifyCodeServer._serverStatusCode);
             Assert.Equal(message, PhoneVerifyCodeServer._massage);
+            Assert.StartsWith("http://api.example/personal_center/v1/sms_code/", host.Urls[0]);
             Assert.Contains("13800000000", host.Urls[0]);
+        }
+
+        [Fact]
+        public void PlansLoadForTheProductIdOrComeBackEmptyForTheRefreshToast()
+        {
+            var host = StartHost();
+            host.Status = HttpStatus.Failed;
+            AidedBase.ProductMinPid = 12;
+
+            Assert.Empty(ProductComboServer.GetInstance()._getCombos);
+            Assert.Equal(2, host.Urls.Count);
+            Assert.StartsWith(PurchaseApi.HttpUrl + "product/package", host.Urls[0]);
+            Assert.Contains("12", host.Urls[0]);
+
+            host.Status = HttpStatus.Success;
+            host.Content = "[{\"id\":3,\"name\":\"Year\",\"price\":99,\"recommend\":1,\"payment_methods\":[{\"type\":1,\"name\":\"WeChat\"}]}]";
+            var combo = Assert.Single(ProductComboServer.GetInstance()._getCombos);
+            Assert.Equal("Year", combo.Name);
+            Assert.Equal(1, combo.PaymentMethods[0].Type);
         }
 
         [Theory]

@@ -199,11 +199,11 @@ namespace IxdeNia.Helpers
                     }
                     if (embeddedPurchase.TextboBoxCornerRadius > 0)
                     {
-                        PriveDex.SetWinCornerRadius(new CornerRadius(embeddedPurchase.TextboBoxCornerRadius));
+                        PriveDex.SetTextboBoxCornerRadius(new CornerRadius(embeddedPurchase.TextboBoxCornerRadius));
                     }
                     if (embeddedPurchase.ButtonCornerRadius > 0)
                     {
-                        PriveDex.SetWinCornerRadius(new CornerRadius(embeddedPurchase.ButtonCornerRadius));
+                        PriveDex.SetButtonCornerRadius(new CornerRadius(embeddedPurchase.ButtonCornerRadius));
                     }
                     //窗口顶置高度
                     if (embeddedPurchase.WinTopHeight > 0)

@@ -84,9 +84,9 @@ namespace IxdeNia.Services
                 StatusCode = AidedBase.ReadJsonObjectKey(str, LanguageConfig.CommonStatusCodeT);
  
 
-                // Any status other than "ok" leaves OrderInformation null and is reported to
-                // analytics with the status appended.
-                if (StatusCode != "ok")
+                // Any status other than "0" leaves OrderInformation null and is reported to
+                // analytics with the status appended. A "0" with no order yet is an unpaid order.
+                if (StatusCode != "0")
                 {
                     AidedBase.LogProt?.Info(LanguageConfig.GeOrderFailed + StatusCode);
 
@@ -133,7 +133,7 @@ namespace IxdeNia.Services
                 StatusCode = AidedBase.ReadJsonObjectKey(newstr, LanguageConfig.CommonStatusCodeT);
 
 
-                if (StatusCode != "ok")
+                if (StatusCode != "0")
                 {
                     AidedBase.LogProt?.Info(LanguageConfig.GeOrderFailed + StatusCode);
 

@@ -56,7 +56,7 @@ namespace IxdeNia.Services
                     AidedBase.LogProt.Info("Getting phone verify code ...", new object[0]);
                 }
                 _paramenter.Add("phone", phone);
-                string urlstr = AidedBase.GetHttpUrlStitchCommon(address);
+                string urlstr = address;
                 string paramenterstr = AidedBase.GetHttpPatamenter(_paramenter);
                 HttpHelperBaseGetData(urlstr, paramenterstr);
             }

@@ -25,6 +25,12 @@ namespace IxdeNia.Services
             return new ProductComboServer();
         }
 
+        private ProductComboServer()
+        {
+            _paramenter = new Dictionary<string, string>();
+            InitServer();
+        }
+
         private void InitServer()
         {
             // Reset first so that a failed load leaves an empty list rather than one from an

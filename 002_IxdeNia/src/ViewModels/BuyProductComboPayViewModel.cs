@@ -453,11 +453,10 @@ namespace IxdeNia.ViewModels
             {
                 if (!string.IsNullOrEmpty(body))
                 {
-                    // Adding 3 to the index of "rsp=" keeps the "=" as the first character of the
-                    // substring. For example "a&rsp=QUJD" gives "=QUJD". If "rsp=" is missing,
-                    // IndexOf returns -1 and the whole body from index 2 is decoded. Any decode
+                    // The image starts right after "rsp=": "a&rsp=QUJD" gives "QUJD". If "rsp=" is
+                    // missing, IndexOf returns -1 and the body from index 3 is decoded. Any decode
                     // failure falls to the catch and gives an empty image.
-                    index = body.IndexOf("rsp=") + 3;
+                    index = body.IndexOf("rsp=") + 4;
 
                     iamgeByte = Convert.FromBase64String(body.Substring(index, body.Length - index));
                 }

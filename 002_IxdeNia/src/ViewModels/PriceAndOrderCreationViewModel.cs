@@ -632,6 +632,29 @@ namespace IxdeNia.ViewModels
         }
         private string _discountCode;
 
+        /// <summary>
+        /// 打开价格窗口：建集合（在界面线程，工作线程填入时交回这里），取回上次提交的手机号和优惠码，
+        /// 按配置表设好同意条款和套餐样式，提交可用，然后加载套餐
+        /// </summary>
+        public PriceAndOrderCreationViewModel()
+        {
+            ProductPageNum = new ThreadSafeCollection<int>();
+            GetProductCombos = new ThreadSafeCollection<Combo>();
+            UserPhoneStr = AidedBase.OldPhone;
+            PhoneVerifyCode = string.Empty;
+            DiscountCode = AidedBase.OldDiscount;
+            IsRebateCode = !string.IsNullOrEmpty(DiscountCode);
+            _isAcceptTerms = AidedBase.AcceptTerms;
+            IsComboCheckedType = AidedBase.ComboIsCheckedType;
+            IsPhoneTrue = true;
+            IsVerifyCodeSuccess = true;
+            IsEnabledVerifyCode = true;
+            IsSubmitBtnIsEnabled = true;
+            ListPageBtnIsEnabled = true;
+            _currentPage = 1;
+            InitProduct();
+        }
+
         #region  命令
 
         /// <summary>

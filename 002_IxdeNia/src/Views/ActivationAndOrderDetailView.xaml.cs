@@ -14,6 +14,12 @@ namespace IxdeNia.Views
     /// </summary>
     public partial class ActivationAndOrderDetailView : Window
     {
+        public ActivationAndOrderDetailView()
+        {
+            InitializeComponent();
+            PriveDex.SetWinFontFamily(this);
+        }
+
         /// <summary>
         /// Handles a left press anywhere on the window. DragMove lets the user move it by mouse,
         /// since these windows are borderless.
