@@ -16,6 +16,14 @@ namespace IxdeNia.Views
         {
             this.DragMove();
         }
+        /// <summary>
+        /// 输入框得到或失去焦点时交给视图模型的对应命令：离开时检查输入，进入优惠码时收起提交错误
+        /// </summary>
+        private ViewModels.PriceAndOrderCreationViewModel Model => (ViewModels.PriceAndOrderCreationViewModel)DataContext;
+        private void PhoneText_LostFocus(object sender, RoutedEventArgs e) => Model.PhoneBoxLostFocus.Execute(null);
+        private void VerifyCodeText_LostFocus(object sender, RoutedEventArgs e) => Model.VerifyCodeBoxLostFocus.Execute(null);
+        private void DiscountCode_GotFocus(object sender, RoutedEventArgs e) => Model.DiscountCodeBoxGotFocus.Execute(null);
+        private void DiscountCode_LostFocus(object sender, RoutedEventArgs e) => Model.DiscountCodeBoxLostFocus.Execute(null);
         private void PriceAndOrderCreation_Loaded(object sender, RoutedEventArgs e)
         {
             // With no banner set, the window stays narrow. In both widths the window is 8 wider
