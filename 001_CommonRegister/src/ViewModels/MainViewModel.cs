@@ -345,7 +345,7 @@ namespace CommonRegister.ViewModels
             }
         }
 
-        private bool _isEmailAddressEnable;
+        private bool _isEmailAddressEnable = true;
 
         /// <summary>
         /// 邮箱地址文本框是否可用
@@ -360,7 +360,7 @@ namespace CommonRegister.ViewModels
             }
         }
 
-        private bool _isRgCodeEnable;
+        private bool _isRgCodeEnable = true;
 
         /// <summary>
         /// 注册码文本框是否可用
