@@ -17,11 +17,12 @@ namespace IxdeNia.Views
             this.DragMove();
         }
         /// <summary>
-        /// 输入框得到或失去焦点时交给视图模型的对应命令：离开时检查输入，进入优惠码时收起提交错误
+        /// 输入框得到或失去焦点时交给视图模型的对应命令：离开时检查输入，进入优惠码时收起提交错误。
+        /// 验证码框里“获取验证码”链接的 LostFocus 也冒泡到这里，只有输入框自己失去焦点才检查
         /// </summary>
         private ViewModels.PriceAndOrderCreationViewModel Model => (ViewModels.PriceAndOrderCreationViewModel)DataContext;
         private void PhoneText_LostFocus(object sender, RoutedEventArgs e) => Model.PhoneBoxLostFocus.Execute(null);
-        private void VerifyCodeText_LostFocus(object sender, RoutedEventArgs e) => Model.VerifyCodeBoxLostFocus.Execute(null);
+        private void VerifyCodeText_LostFocus(object sender, RoutedEventArgs e) { if (e.OriginalSource == sender) Model.VerifyCodeBoxLostFocus.Execute(null); }
         private void DiscountCode_GotFocus(object sender, RoutedEventArgs e) => Model.DiscountCodeBoxGotFocus.Execute(null);
         private void DiscountCode_LostFocus(object sender, RoutedEventArgs e) => Model.DiscountCodeBoxLostFocus.Execute(null);
         private void PriceAndOrderCreation_Loaded(object sender, RoutedEventArgs e)
