@@ -54,6 +54,9 @@ namespace Example
             CommonUrlAction.GACollectAction = (category, action, label) => TheHost.Info("GA {0} {1} {2}", category, action, label);
             CommonUrlAction.OfficalBuyProductAction = buyType => OpenUrl(ConfigurationManager.AppSettings["BuyPageUrl"]);
             CommonUrlAction.RegisterStateChangedAction = (result, info) => TheHost.Info("Register state: {0}", result);
+            CommonUrlAction.SupportAction = () => TheHost.Info("Support asked for");
+            CommonUrlAction.RegisterQueryAction = () => TheHost.Info("Registration query asked for");
+            CommonUrlAction.OrderProblemAction = () => TheHost.Info("Order problem reported");
             CommonUrlAction.CompressLog = (pid, text) =>
                 FeedBackHelper.CreateZipFile(LogFolder, true, Path.GetTempPath(), "Example_" + pid + ".zip");
         }
