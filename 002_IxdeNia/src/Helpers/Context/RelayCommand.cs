@@ -66,39 +66,41 @@ namespace IxdeNia.Helpers.Context
     }
 
     /// <summary>
-    /// 无参数的委托命令
+    /// 无参数的委托命令: a RelayCommand<object> that ignores its parameter.
     /// </summary>
     public sealed class RelayCommand : ICommand
     {
-        private readonly Action _execute = null;
-        private readonly Func<bool> _canExecute = null;
+        private readonly RelayCommand<object> _command;
 
         public event EventHandler CanExecuteChanged
         {
             add
             {
-                CommandManager.RequerySuggested += value;
+                _command.CanExecuteChanged += value;
             }
             remove
             {
-                CommandManager.RequerySuggested -= value;
+                _command.CanExecuteChanged -= value;
             }
         }
 
         public RelayCommand(Action execute, Func<bool> canExecute = null)
         {
-            _execute = execute ?? throw new ArgumentNullException("execute");
-            _canExecute = canExecute;
+            if (execute == null)
+            {
+                throw new ArgumentNullException("execute");
+            }
+            _command = new RelayCommand<object>(parameter => execute(), canExecute);
         }
 
         public bool CanExecute(object parameter)
         {
-            return _canExecute == null ? true : _canExecute();
+            return _command.CanExecute(parameter);
         }
 
         public void Execute(object parameter)
         {
-            _execute();
+            _command.Execute(parameter);
         }
     }
 }
