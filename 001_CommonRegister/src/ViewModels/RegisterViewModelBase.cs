@@ -193,20 +193,20 @@ namespace CommonRegister.ViewModels
         /// </summary>
         void SingleThreadRun(Func<int> func)
         {
-            // This check and the IsRunning set inside the task are not atomic, so two calls close
-            // together can both start.
+            // IsRunning is set below before the task is queued, so a second call made before the
+            // task starts is turned away here.
             if (ViewData.IsRunning)
             {
                 LogHelper.WriteLog("the method " + func.Method.Name + " of " + GetType().Name + " will not run.Because this is running now.");
                 return;
             }
+            // Resets the flags before the work, so OnVMNeedStop does not see a stale cancel or
+            // failure from the previous run.
+            ViewData.IsRunning = true;
+            ViewData.IsStopping = false;
+            ViewData.ResultValue = (int)EnumCommonRegisterResultCode.Succeed;
             Task.Factory.StartNew(() =>
             {
-                // Resets the flags on the worker thread before the work, so OnVMNeedStop does not
-                // see a stale cancel or failure from the previous run.
-                ViewData.IsRunning = true;
-                ViewData.IsStopping = false;
-                ViewData.ResultValue = (int)EnumCommonRegisterResultCode.Succeed;
                 int res = 0;
                 try
                 {
@@ -295,10 +295,14 @@ namespace CommonRegister.ViewModels
                         {
                             result = ViewData.ResultValue;
                         }
-                        // On stop or failure no further items start; items already running are not
-                        // awaited, because Set releases the wait at once.
+                        // On stop or failure no further items start; the slots of the items
+                        // already running are taken back first, so the wait ends after they finish.
                         if (result != (int)EnumCommonRegisterResultCode.Succeed)
                         {
+                            for (int k = 1; k < semaporeCount; k++)
+                            {
+                                s.WaitOne();
+                            }
                             // 全部线程结束
                             resetEvent.Set();
                             break;
@@ -309,7 +313,7 @@ namespace CommonRegister.ViewModels
                             {
                                 var res= funcRuni(index);
                                 // Failed or throwing items still count toward runCount but never
-                                // toward iSucceed or progress.
+                                // toward iSucceed or progress; their code becomes the result.
                                 if (res == (int)EnumCommonRegisterResultCode.Succeed)
                                 {
                                     System.Threading.Interlocked.Increment(ref iSucceed);
@@ -318,20 +322,26 @@ namespace CommonRegister.ViewModels
                                     RunInfo arg2 = new RunInfo(res, this, runSucceedCount, totalCount2);
                                     OnVMProgressUpdated(opertype, arg2);
                                 }
+                                else
+                                {
+                                    result = res;
+                                }
                                
                             }
-                            catch 
+                            catch (Exception ex)
                             {
+                                LogHelper.WriteErrorLog("RunList item " + index + " Exception:" + ex.Message + ",type=" + GetType().Name);
+                                result = (int)EnumCommonRegisterResultCode.ExceptionInTask;
                             }
                             finally
                             {
                                 // 执行数+1
-                               System.Threading.Interlocked.Increment(ref runCount);
+                               var doneCount = System.Threading.Interlocked.Increment(ref runCount);
                                 // 释放一个线程
                                 s.Release();
                                 // The last item to finish signals the wait; the one-second sleep
                                 // delays that signal.
-                                if (runCount == totalCount)
+                                if (doneCount == totalCount)
                                 {
                                     System.Threading.Thread.Sleep(1000);
                                     // 全部线程结束
@@ -343,8 +353,9 @@ namespace CommonRegister.ViewModels
                     // Waits until every item has finished or the loop stopped early; with
                     // totalCount 0 nothing runs and the result is Succeed with 0 of 0.
                     resetEvent.WaitOne();
+                    s.Dispose();
+                    resetEvent.Dispose();
                 }
-                // iSucceed is read here while items cut off by an early stop may still be running.
                 ViewData.ResultInfo = new RunInfo(result, this, iSucceed, totalCount);
                 return result;
             });

@@ -123,18 +123,17 @@ namespace CommonRegister.ViewModels
                 LogHelper.WriteLog(ObfusStrUtils.DecryptForString(@"ae/M2AFpR8bNENskm/ES1acB0c2WRQj6A3CPSWYQtCRE") + func.Method.Name + ObfusStrUtils.DecryptForString(@"OXbCxiA2Cn1H") + this.GetType().Name + ObfusStrUtils.DecryptForString(@"p2NuafQDMDVa+k2Hql7kMPl0E98iRRIj2eGpwCLx2F2PqYTsU"));
                 return;
             }
+            // Both are reset before IsRunning is set, so a stop left over from the previous run
+            // does not cancel this one.
+            this.Model.IsStopping = false;
+            this.Model.ResultValue = 0;
+
+            // IsRunning is set before the task is queued, so a second call made before the task
+            // starts is turned away by the check above.
+            this.Model.IsRunning = true;
             Task.Factory.StartNew(() =>
             {
                 int res = 0;
-
-                // Both are reset inside the task, before IsRunning is set, so a stop left over
-                // from the previous run does not cancel this one.
-                this.Model.IsStopping = false;
-                this.Model.ResultValue = 0;
-
-                // IsRunning is set only once the task starts, so two calls made before that can
-                // both pass the check above.
-                this.Model.IsRunning = true;
                 try
                 {
                     res = func();
@@ -186,7 +185,10 @@ namespace CommonRegister.ViewModels
                 {
                     act?.Invoke();
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    LogHelper.WriteExceptionLog("StopInTask", ex);
+                }
             });
         }
     }

@@ -31,12 +31,12 @@ namespace CommonRegister.ViewModels.NewRegister
             // Skips the request while an earlier permissions request is still running.
             if (Model.IsGettingPermission) return;
 
+            // The flag is set before the worker is queued, so a second call made before the
+            // worker starts is turned away by the guard above.
+            Model.IsGettingPermission = true;
             MultiThreadRun(EnumCommonRegisterOperateType.GetPermissions, () =>
             {
                 var sw = new Stopwatch();
-                // The flag is set inside the worker, so a second call made before the worker
-                // starts can pass the guard above and start a second request.
-                Model.IsGettingPermission = true;
                 sw.Start();
 
                 // The callback stores the product list before GetInfo returns, so the
@@ -68,10 +68,10 @@ namespace CommonRegister.ViewModels.NewRegister
             // Skips the request while an earlier orders request is still running.
             if (Model.IsGettingOrders) return;
 
+            Model.IsGettingOrders = true;
             MultiThreadRun(EnumCommonRegisterOperateType.GetOrders, () =>
             {
                 var sw = new Stopwatch();
-                Model.IsGettingOrders = true;
                 sw.Start();
 
                 // Orders are sorted newest first by create_time before being stored; a response

@@ -533,14 +533,15 @@ namespace CommonRegister.ViewModels.NewRegister
 
         private void GetAuth(string token)
         {
-            // This flag makes a refresh that is still running turn away a second one.
+            // This flag, set before the worker is queued, makes a refresh that is still running turn
+            // away a second one.
             if (Model.IsGettingAuth)
             {
                 return;
             }
+            Model.IsGettingAuth = true;
             MultiThreadRun(EnumCommonRegisterOperateType.GetAuth, delegate
             {
-                Model.IsGettingAuth = true;
                 var result = HttpClientHelper.GetInfo<LogonResponseData>(token, AccountApi.RefreshAuthApi, null, delegate (LogonResponseData responsejson)
                 {
                     if (responsejson == null)
