@@ -31,9 +31,8 @@ namespace CommonRegister.Converters
             }
             else if (text2 == "IsNullOrWhiteSpace")
             {
-                // Despite the key name, only the empty test is applied; an empty value is hidden
-                // but still keeps its layout space.
-                result = (string.IsNullOrEmpty(text) ? Visibility.Hidden : Visibility.Visible);
+                // An empty or blank value is hidden but still keeps its layout space.
+                result = (string.IsNullOrWhiteSpace(text) ? Visibility.Hidden : Visibility.Visible);
             }
             else if (text2 == "PLACEHOLDER_PARAMETER_3" || text2 == "PLACEHOLDER_PARAMETER_4")
             {

@@ -66,7 +66,7 @@ namespace CommonRegister.Helpers
            
             
             // Invoke blocks the caller until the modal window closes; errors while building or
-            // showing it are swallowed.
+            // showing it are logged.
             Application.Current.Dispatcher.Invoke(() =>
             {
                 try
@@ -85,9 +85,9 @@ namespace CommonRegister.Helpers
                     }
                     feedbackWin.ShowDialog();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                   
+                    LogHelper.WriteExceptionLog("ShowFeedBackWin", ex);
                 }
             });
         }
@@ -173,7 +173,7 @@ namespace CommonRegister.Helpers
             }
             catch (Exception e)
             {
-                Console.WriteLine("Exception during processing {0}", e);
+                LogHelper.WriteExceptionLog("CreateZipFile", e);
             }
         }
         private static void FileZipEntry(string file, ZipOutputStream s, byte[] buffer)

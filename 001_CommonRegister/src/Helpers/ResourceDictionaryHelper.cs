@@ -131,6 +131,7 @@ namespace CommonRegister.Helpers
             // loaded.
             if (System.Windows.Application.Current == null)
             {
+                stream.Dispose();
                 return;
             }
             XmlReader xmlReader = XmlReader.Create(stream);
@@ -166,6 +167,7 @@ namespace CommonRegister.Helpers
                     xmlReader.Dispose();
                     xmlReader = null;
                 }
+                stream.Dispose();
             }
         }
 
@@ -239,10 +241,10 @@ namespace CommonRegister.Helpers
                 return (name.ToLower());
             }
 
-            // This returns the full culture name only when the two-letter code is "cn"; otherwise
+            // This returns the full culture name only for Chinese ("zh-cn", "zh-tw"); otherwise
             // it returns the two-letter code, for example "fr" for fr-FR. The result is always
             // lower case, and it is empty when no culture is set.
-            if (CurrentCulture.TwoLetterISOLanguageName.Equals("cn", StringComparison.InvariantCultureIgnoreCase))
+            if (CurrentCulture.TwoLetterISOLanguageName.Equals("zh", StringComparison.InvariantCultureIgnoreCase))
             {
                 name = CurrentCulture.Name;
             }

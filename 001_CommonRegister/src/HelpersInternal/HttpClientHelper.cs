@@ -52,7 +52,8 @@ namespace CommonRegister.HelpersInternal
 
         protected static string Get(string url, string strJson, Dictionary<string, string> headers = null)
         {
-            return RequestFun("UNREADABLE_25528", url, strJson, headers);
+            // A GET carries no body, as the host's GET fallback below sends none.
+            return RequestFun("UNREADABLE_25528", url, string.Empty, headers);
         }
 
         protected static string RequestFun(string method, string url, string strJson, Dictionary<string, string> headers = null)
@@ -119,7 +120,7 @@ namespace CommonRegister.HelpersInternal
 
         private static string GetUtf8String(string postData)
         {
-            return Encoding.UTF8.GetString(Encoding.Default.GetBytes(postData));
+            return Encoding.UTF8.GetString(Encoding.UTF8.GetBytes(postData));
         }
 
         /// <summary>

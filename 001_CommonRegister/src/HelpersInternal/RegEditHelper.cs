@@ -245,9 +245,8 @@ namespace CommonRegister.HelpersInternal
 
                     foreach (var name in names)
                     {
-                        // The first name that does not exist throws and stops the loop, so later
-                        // names are not deleted.
-                        key.DeleteValue(name);
+                        // A name that does not exist is passed over.
+                        key.DeleteValue(name, false);
                     }
                 }
             }

@@ -108,9 +108,11 @@ namespace CommonRegister.Web
             OnNewWindow2(ref ppDisp, ref cancel);
         }
 
-        internal void OnWindowClosing(bool isChildWindow, bool cancel)
+        internal void OnWindowClosing(bool isChildWindow, ref bool cancel)
         {
-            WindowClosing?.Invoke(this, new WindowClosingEventArgs { IsChildWindow = isChildWindow, Cancel = cancel });
+            var e = new WindowClosingEventArgs { IsChildWindow = isChildWindow, Cancel = cancel };
+            WindowClosing?.Invoke(this, e);
+            cancel = e.Cancel;
         }
     }
 }

@@ -57,9 +57,10 @@ namespace CommonRegister.Web
         {
             // These are unboxing casts. statusCode must arrive boxed as an int, or it throws
             // InvalidCastException, or NullReferenceException if null. A null URL or frame stays
-            // null.
-            this._Browser.OnNavigateError(
-                new WebBrowserNavigateErrorEventArgs((string)URL, (string)frame, (int)statusCode, cancel));
+            // null. A Cancel that a handler sets is passed back to the browser.
+            var e = new WebBrowserNavigateErrorEventArgs((string)URL, (string)frame, (int)statusCode, cancel);
+            this._Browser.OnNavigateError(e);
+            cancel = e.Cancel;
         }
 
         /// <summary>The new window 2.</summary>
@@ -100,8 +101,8 @@ namespace CommonRegister.Web
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void WindowClosing([In] bool isChildWindow, [In, Out] ref bool cancel)
         {
-            // Cancel is passed by value, so the host sees the browser's flag but cannot change it.
-            _Browser.OnWindowClosing(isChildWindow, cancel);
+            // Cancel is passed by ref, so a handler that sets it keeps the window open.
+            _Browser.OnWindowClosing(isChildWindow, ref cancel);
         }
     }
 }

@@ -369,12 +369,13 @@ namespace CommonRegister.ViewModels.NewRegister
             dic.Add("Authorization", "Bearer " + token);
             var sw = new Stopwatch();
             sw.Start();
-            HttpClientHelper.Get<DeviceQueryRequestData>(AccountApi.DeviceQueryApi, null, (responseData) =>
+            var result = HttpClientHelper.Get<DeviceQueryRequestData>(AccountApi.DeviceQueryApi, null, (responseData) =>
             {
                 query.devices = responseData.devices;
             }, dic, false);
             sw.Stop();
-            return query.devices;
+            // A failed query gives null, not an empty list.
+            return result == 0 ? query.devices : null;
         }
 
         /// <summary>
@@ -633,8 +634,11 @@ namespace CommonRegister.ViewModels.NewRegister
             // The service list is taken as authoritative. With service {A,B} and local {B,C}, A is
             // added locally and C is removed.
             var serviceDevices = QueryDevicesFromService();
-            // If the device query gets no response, the service list is empty and every local
-            // device is removed.
+            // If the device query fails or gives no list, the local devices are left as they are.
+            if (serviceDevices == null)
+            {
+                return false;
+            }
             var localDevices = RegEditHelper.GetRegistryDevices(RegEditHelper.ProductInfoPath, NewRegisterCodeKey, true);
             var onlyInServiceDevices = serviceDevices.Except(localDevices).ToArray();
             var onlyInLocalDevices = localDevices.Except(serviceDevices).ToArray();
@@ -1106,8 +1110,8 @@ namespace CommonRegister.ViewModels.NewRegister
             CommonAttachedHelper.SetBoolValue(_codeBox, false);
             CommonUrlAction.OnGACollect("Logon", "LogonClick", "");
             // The code and e-mail are trimmed before the format checks and the login, so stray
-            // spaces from pasting do not change the result.
-            var code = Code.Trim();
+            // spaces from pasting do not change the result. A box never typed in counts as empty.
+            var code = (Code ?? string.Empty).Trim();
             // This format check only chooses the telemetry label. LogonOn repeats the check and
             // acts on it.
             if (CodeHelper.IsOldVertifyCode(code))
@@ -1119,7 +1123,7 @@ namespace CommonRegister.ViewModels.NewRegister
                 CommonUrlAction.OnGACollect("Logon", "BuyDialogCode", "NewCode");
             }
             CommonUrlAction.OnGACollect("Logon", "FirstLogon", "LogonClickLogonAgreement");
-            var email = Email.Trim();
+            var email = (Email ?? string.Empty).Trim();
             LogonOnByEmail(email, code);
         }
 
