@@ -567,19 +567,19 @@ namespace IxdeNia.ViewModels
             {
                 AidedBase.LogProt?.Info($"开始轮询点赞后端接口(订单号)");
                 _isStopFlag = false;
-                _timeoutWatcher = new Stopwatch();
+                Stopwatch timeoutWatcher = _timeoutWatcher = new Stopwatch();
                 _timeoutWatcher.Start();
 
-                // A new loop is started each time this method runs. On a retry, the old loop only
-                // exits because DestroyTimerResource set _isStopFlag before this method cleared it
-                // again, and the old loop then happens to see that flag.
+                // A new loop is started each time this method runs. Each loop keeps its own
+                // stopwatch and ends once DestroyTimerResource has stopped it, so on a retry the
+                // old loop ends even though this method has cleared _isStopFlag again.
                 Task.Factory.StartNew(() =>
                 {
                     string orderState = "0";
 
                     while (true)
                     {
-                        TimeSpan elapsedSpan = _timeoutWatcher.Elapsed;
+                        TimeSpan elapsedSpan = timeoutWatcher.Elapsed;
                         if (elapsedSpan.Minutes > 5)
                         {
                             break;
@@ -594,20 +594,20 @@ namespace IxdeNia.ViewModels
                             continue;
                         }
 
-                        // Waits 5 seconds between status queries. _isStopFlag is checked again
+                        // Waits 5 seconds between status queries. The stopwatch is checked again
                         // after the sleep and after the request, because DestroyTimerResource can
-                        // set it from the UI thread or the expiry timer while this thread is
+                        // stop it from the UI thread or the expiry timer while this thread is
                         // blocked.
                         Thread.Sleep(5000);
 
-                        if (_isStopFlag)
+                        if (!timeoutWatcher.IsRunning)
                         {
                             break;
                         }
 
                         orderState = PayYesOrderDetailSever.GetInstance(_orderToken).StatusCode;
 
-                        if (_isStopFlag)
+                        if (!timeoutWatcher.IsRunning)
                         {
                             break;
                         }
@@ -631,14 +631,14 @@ namespace IxdeNia.ViewModels
                         // is the order failure shown.
                         if (orderState == "1")
                         {
-                            if (_isStopFlag)
+                            if (!timeoutWatcher.IsRunning)
                             {
                                 break;
                             }
 
                             orderState = PayYesOrderDetailSever.GetInstance(_orderToken).StatusCode;
 
-                            if (_isStopFlag)
+                            if (!timeoutWatcher.IsRunning)
                             {
                                 break;
                             }
@@ -646,8 +646,8 @@ namespace IxdeNia.ViewModels
 
                         if (orderState == "1")
                         {
-                            // This path stops the timers and sets _isStopFlag, so the next loop
-                            // pass breaks out after its sleep.
+                            // This path stops the timers and this loop's stopwatch, so the next
+                            // loop pass breaks out after its sleep.
                             CurrentModeType = ToastType.OrderFailedFeedBack;
                             DestroyTimerResource();
                         }
@@ -701,8 +701,8 @@ namespace IxdeNia.ViewModels
                     _flushQRCodeTimer.Stop();
                 }
 
-                // _isStopFlag is the only signal the polling loop reads. The Stopwatch stop only
-                // freezes the elapsed time.
+                // Stopping the stopwatch ends the polling loop that started it. _isStopFlag tells
+                // the close commands that polling has stopped.
                 _isStopFlag = true;
 
                 if (_timeoutWatcher != null)
