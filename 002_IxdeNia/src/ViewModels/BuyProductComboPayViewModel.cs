@@ -585,13 +585,12 @@ namespace IxdeNia.ViewModels
                             break;
                         }
 
-                        // This branch has no sleep, so while the token is empty the loop spins and
-                        // logs as fast as it can. It only stops when the 6-minute check above ends
-                        // it.
+                        // An empty token leaves nothing to query, and a new token only comes with a
+                        // new loop, so this loop ends here.
                         if (string.IsNullOrEmpty(_orderToken))
                         {
                             AidedBase.LogProt?.Info("订单号为空");
-                            continue;
+                            break;
                         }
 
                         // Waits 5 seconds between status queries. The stopwatch is checked again
