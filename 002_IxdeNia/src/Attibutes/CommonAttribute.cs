@@ -119,7 +119,7 @@ namespace IxdeNia.Attibutes
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetTextContent(System.Windows.DependencyObject obj)
         {
-            return obj.GetValue(TextContentProperty).ToString();
+            return (string)obj.GetValue(TextContentProperty);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetTextContent(System.Windows.DependencyObject obj, string value)
@@ -131,7 +131,7 @@ namespace IxdeNia.Attibutes
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetTextContentHint(System.Windows.DependencyObject obj)
         {
-            return obj.GetValue(TextContentHintProperty).ToString();
+            return (string)obj.GetValue(TextContentHintProperty);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetTextContentHint(System.Windows.DependencyObject obj, string value)
