@@ -128,7 +128,7 @@ namespace IxdeNia.Helpers.Context {
 			if (blRect.Top < tlRect.Bottom) {
 				double height;
 
-				height = blRect.Height / (blRect.Height + tlRect.Height) * baseRect.Height;
+				height = tlRect.Height / (tlRect.Height + blRect.Height) * baseRect.Height;
 				tlRect = new Rect(tlRect.Left,
 				                  tlRect.Top,
 				                  tlRect.Width,
