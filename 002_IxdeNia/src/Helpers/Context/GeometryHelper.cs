@@ -52,7 +52,7 @@ namespace IxdeNia.Helpers.Context {
 			tlRect = new Rect(baseRect.Left,
 			                  baseRect.Top,
 			                  Math.Max(0.0, cornerRadius.TopLeft - innerLeftOffset),
-			                  Math.Max(0.0, cornerRadius.TopLeft - innerRightOffset));
+			                  Math.Max(0.0, cornerRadius.TopLeft - innerTopOffset));
 
 			// Right-side corners are anchored to the right edge and pushed outward by the
 			// half-thickness, since their size shrinks by that same amount.
