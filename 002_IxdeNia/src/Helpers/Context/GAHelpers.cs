@@ -133,7 +133,7 @@ namespace IxdeNia.Helpers.Context
             }
             catch (Exception ex)
             {
-                if (stream != null)
+                if (stream != null && stream.CanWrite)
                 {
                     stream.Flush();
                     stream.Close();
