@@ -157,6 +157,7 @@ namespace IxdeNia.Helpers
                 AidedBase.ResetResource("BorderColorTwo", BorderColor);
                 AidedBase.ResetResource("ExitWindowHightColor", new Color
                 {
+                    A = 255,
                     R = 242,
                     G = 11,
                     B = 11
