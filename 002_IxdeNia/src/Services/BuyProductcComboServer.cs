@@ -128,6 +128,7 @@ namespace IxdeNia.Services
             }
             catch (Exception ex)
             {
+                _isBuyComboSuccess = false;
                 AidedBase.LogProt?.Error("初始化BuyingProcess页面错误", ex);
             }
         }
@@ -185,6 +186,7 @@ namespace IxdeNia.Services
             }
             catch (Exception ex)
             {
+                _isBuyComboSuccess = false;
                 AidedBase.LogProt?.Error("NewShoppingCart",ex);  
             }
         }
