@@ -1156,10 +1156,10 @@ namespace IxdeNia.ViewModels
                     // CurrentListPage is zero-based, while _currentPage and p are one-based.
                     CurrentListPage = p - 1;//当前页设置为下一页
                     _currentPage = p;//当前页设置为下一页
+                    IsRightSwitch = true;
                     if (p == 1)
                     {
                         IsLeftSwitch = false;
-                        IsRightSwitch = true;
                     }
                     ListPageBtnIsEnabled = true;
                 });
