@@ -1677,7 +1677,7 @@ namespace IxdeNia.ViewModels
                                 else if (BuyProductcComboServer._serverStatusCode == "4001")//手机号码错误
                                 {
 
-                                    PhoneErrorMes = Application.Current.TryFindResource("Window_Price_PhoneNullkey").ToString();
+                                    PhoneErrorMes = Application.Current.TryFindResource("Window_Price_PhoneErrorkey").ToString();
 
                                     IsPhoneTrue = false;
                                 }
