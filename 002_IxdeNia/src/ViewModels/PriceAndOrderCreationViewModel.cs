@@ -1235,10 +1235,9 @@ namespace IxdeNia.ViewModels
         public bool ISPhoneVerifyRules(string phone, bool isnull = true)
 
         {
-            // Accepts 11 digits starting with 1 and then a digit from 3 to 9. The commas inside
-            // the character class also match a literal ','. The check runs after the 86 prefix has
-            // been removed.
-            Regex regex = new Regex(@"^[1][3,4,5,6,7,8,9][0-9]{9}$");
+            // Accepts 11 digits starting with 1 and then a digit from 3 to 9. The check runs after
+            // the 86 prefix has been removed.
+            Regex regex = new Regex(@"^[1][3456789][0-9]{9}$");
 
             // 手机号是否为空
 
