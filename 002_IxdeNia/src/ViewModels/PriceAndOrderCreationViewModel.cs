@@ -1156,10 +1156,10 @@ namespace IxdeNia.ViewModels
                     // CurrentListPage is zero-based, while _currentPage and p are one-based.
                     CurrentListPage = p - 1;//当前页设置为下一页
                     _currentPage = p;//当前页设置为下一页
+                    IsRightSwitch = true;
                     if (p == 1)
                     {
                         IsLeftSwitch = false;
-                        IsRightSwitch = true;
                     }
                     ListPageBtnIsEnabled = true;
                 });
@@ -1235,10 +1235,9 @@ namespace IxdeNia.ViewModels
         public bool ISPhoneVerifyRules(string phone, bool isnull = true)
 
         {
-            // Accepts 11 digits starting with 1 and then a digit from 3 to 9. The commas inside
-            // the character class also match a literal ','. The check runs after the 86 prefix has
-            // been removed.
-            Regex regex = new Regex(@"^[1][3,4,5,6,7,8,9][0-9]{9}$");
+            // Accepts 11 digits starting with 1 and then a digit from 3 to 9. The check runs after
+            // the 86 prefix has been removed.
+            Regex regex = new Regex(@"^[1][3456789][0-9]{9}$");
 
             // 手机号是否为空
 
@@ -1677,7 +1676,7 @@ namespace IxdeNia.ViewModels
                                 else if (BuyProductcComboServer._serverStatusCode == "4001")//手机号码错误
                                 {
 
-                                    PhoneErrorMes = Application.Current.TryFindResource("Window_Price_PhoneNullkey").ToString();
+                                    PhoneErrorMes = Application.Current.TryFindResource("Window_Price_PhoneErrorkey").ToString();
 
                                     IsPhoneTrue = false;
                                 }

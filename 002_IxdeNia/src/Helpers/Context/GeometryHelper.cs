@@ -52,7 +52,7 @@ namespace IxdeNia.Helpers.Context {
 			tlRect = new Rect(baseRect.Left,
 			                  baseRect.Top,
 			                  Math.Max(0.0, cornerRadius.TopLeft - innerLeftOffset),
-			                  Math.Max(0.0, cornerRadius.TopLeft - innerRightOffset));
+			                  Math.Max(0.0, cornerRadius.TopLeft - innerTopOffset));
 
 			// Right-side corners are anchored to the right edge and pushed outward by the
 			// half-thickness, since their size shrinks by that same amount.
@@ -128,7 +128,7 @@ namespace IxdeNia.Helpers.Context {
 			if (blRect.Top < tlRect.Bottom) {
 				double height;
 
-				height = blRect.Height / (blRect.Height + tlRect.Height) * baseRect.Height;
+				height = tlRect.Height / (tlRect.Height + blRect.Height) * baseRect.Height;
 				tlRect = new Rect(tlRect.Left,
 				                  tlRect.Top,
 				                  tlRect.Width,
