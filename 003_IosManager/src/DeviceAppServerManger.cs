@@ -14,32 +14,30 @@ namespace IosManager
         protected static Mutex _mut = new Mutex();
 
         unsafe protected DeviceAppInstallCallback * m_appInstallCallback;
-        unsafe void cdo()
+        unsafe void ReleaseNativeObjects()
         {
+            if (m_appInstallCallback != null)
             {
-                var c1 = m_appInstallCallback;
-                if (c1 != null)
-                {
-                    Module1.delete(c1, 8);
-                    // Nulling the field after delete makes a repeated Dispose skip the freed
-                    // callback instead of deleting it twice; the manager field below follows the
-                    // same rule.
-                    m_appInstallCallback = null;
-                }
+                Module1.delete(m_appInstallCallback, 8);
+                // Nulling the field after delete makes a repeated Dispose skip the freed
+                // callback instead of deleting it twice; the manager field below follows the
+                // same rule.
+                m_appInstallCallback = null;
             }
+            if (m_pAppManager != null)
             {
-                var c1 = m_pAppManager;
-                if (c1 != null)
-                {
-                    Module1.delete(c1, 8);
-                    m_pAppManager = null;
-                }
+                Module1.delete(m_pAppManager, 8);
+                m_pAppManager = null;
             }
         }
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
-        { if (disposing) {unsafe{ cdo();}
-} }
+        {
+            if (disposing)
+            {
+                ReleaseNativeObjects();
+            }
+        }
         public void Dispose() {Dispose(true);GC.SuppressFinalize(this); }
 
     }
