@@ -41,15 +41,15 @@ public static unsafe class Module1
     }
 
     /// <summary>Makes a new, zeroed iTunes user.</summary>
-    public static iTunesAPI.iTunesUser* abq()
+    public static iTunesAPI.iTunesUser* CreateITunesUser()
     {
         var user = (iTunesAPI.iTunesUser*)Marshal.AllocHGlobal(sizeof(iTunesAPI.iTunesUser));
         *user = default(iTunesAPI.iTunesUser);
         return user;
     }
 
-    /// <summary>Releases an iTunes user made by <see cref="abq"/>.</summary>
-    public static void abp(void* user)
+    /// <summary>Releases an iTunes user made by <see cref="CreateITunesUser"/>.</summary>
+    public static void ReleaseITunesUser(void* user)
     {
         Marshal.FreeHGlobal((IntPtr)user);
     }

@@ -5,7 +5,7 @@ namespace SignerManger
 {
 	public class SignerMangerWrapper : IDisposable
 	{
-		protected unsafe iTunesAPI.iTunesUser* m_iTunesUser = Module1.abq();
+		protected unsafe iTunesAPI.iTunesUser* m_iTunesUser = Module1.CreateITunesUser();
 
 		public unsafe SignerMangerWrapper()
 		{
@@ -16,7 +16,7 @@ namespace SignerManger
 			iTunesAPI.iTunesUser* iTunesUser = this.m_iTunesUser;
 			if (iTunesUser != null)
 			{
-				Module1.abp((void*)iTunesUser);
+				Module1.ReleaseITunesUser((void*)iTunesUser);
 				// Clearing the pointer makes later Dispose calls skip the release, so it happens
 				// once.
 				this.m_iTunesUser = null;
