@@ -7,16 +7,15 @@ namespace SignerManger
 	{
 		protected unsafe iTunesAPI.iTunesUser* m_iTunesUser = Module1.CreateITunesUser();
 
-		public unsafe SignerMangerWrapper()
+		public SignerMangerWrapper()
 		{
 		}
 
 		private unsafe void ReleaseUser()
 		{
-			iTunesAPI.iTunesUser* iTunesUser = this.m_iTunesUser;
-			if (iTunesUser != null)
+			if (this.m_iTunesUser != null)
 			{
-				Module1.ReleaseITunesUser((void*)iTunesUser);
+				Module1.ReleaseITunesUser(this.m_iTunesUser);
 				// Clearing the pointer makes later Dispose calls skip the release, so it happens
 				// once.
 				this.m_iTunesUser = null;
