@@ -96,10 +96,10 @@ namespace IxdeNia.Services
             {
                 if (File.Exists(FilePath))
                 {
-                    var fvi = FileVersionInfo.GetVersionInfo(FilePath);
+                    var versionInfo = FileVersionInfo.GetVersionInfo(FilePath);
                     // ProductVersion can be null when the file has no version resource. The caller
                     // treats null like empty and skips the report.
-                    FileVer = fvi?.ProductVersion;
+                    FileVer = versionInfo?.ProductVersion;
 
                 }
             }

@@ -486,7 +486,7 @@ namespace IxdeNia.ViewModels
                 // payment-success timing, so it is reset on every refresh.
                 _dateTime = DateTime.Now;
                 _flushQRCodeTimer = new System.Timers.Timer();
-                _flushQRCodeTimer.Elapsed += (a, b) =>
+                _flushQRCodeTimer.Elapsed += (sender, args) =>
                 {
                     AidedBase.LogProt?.Info($"{GetType().FullName}.5分钟二维码异常 QRCodeOverdueThread 函数被调用");
                     GAHelpers.GAPaymentTimeOut();

@@ -738,12 +738,12 @@ namespace IxdeNia.ViewModels
                         IsRightSwitch = true;
                         return;
                     }
-                    var b = _currentPage - 1;
+                    var page = _currentPage - 1;
                     // _isSelectedPage is cleared while the page changes, so OrderPageChoose
                     // ignores dot selections raised by the change. The animation itself runs in a
                     // task, so the flag is set back right after it starts.
                     _isSelectedPage = false;
-                    LeftPageChoose(b);
+                    LeftPageChoose(page);
                     _isSelectedPage = true;
 
                 }, null);
@@ -772,9 +772,9 @@ namespace IxdeNia.ViewModels
                         IsRightSwitch = false;
                         return;
                     }
-                    var b = _currentPage + 1;
+                    var page = _currentPage + 1;
                     _isSelectedPage = false;
-                    RightPageChoose(b);
+                    RightPageChoose(page);
                     _isSelectedPage = true;
 
                 }, null);
@@ -790,7 +790,7 @@ namespace IxdeNia.ViewModels
         {
             get
             {
-                return new RelayCommand<int>((b) =>
+                return new RelayCommand<int>((page) =>
                 {
                     if (AidedBase.LogProt != null)
                     {
@@ -798,20 +798,20 @@ namespace IxdeNia.ViewModels
                     }
                     // Dots are numbered from 1. The first selection after loading is not counted
                     // as a user dot click in analytics.
-                    if (b > 0 && _isSelectedPage)
+                    if (page > 0 && _isSelectedPage)
                     {
                         if (!_isFristPage)
                         {
                             GAHelpers.GAScrollDotsClicks();
                         }
                         _isFristPage = false;
-                        if (b > _currentPage && b <= _maxPage)
+                        if (page > _currentPage && page <= _maxPage)
                         {
-                            RightPageChoose(b);
+                            RightPageChoose(page);
                         }
-                        if (b < _currentPage)
+                        if (page < _currentPage)
                         {
-                            LeftPageChoose(b);
+                            LeftPageChoose(page);
                         }
                     }
 
@@ -1147,11 +1147,11 @@ namespace IxdeNia.ViewModels
                     // The move is split into 8 steps, 30 ms apart, about 240 ms in all. Margin
                     // changes are marshalled to the dispatcher because this loop runs on a worker
                     // thread.
-                    double num = margin / 8d;
+                    double step = margin / 8d;
                     for (int i = 0; i < 8; i++)
                     {
                         System.Threading.Thread.Sleep(30);
-                        Application.Current.Dispatcher.Invoke(() => { CurrentMargin = new Thickness(CurrentMargin.Left + num, 0, 0, 0); });
+                        Application.Current.Dispatcher.Invoke(() => { CurrentMargin = new Thickness(CurrentMargin.Left + step, 0, 0, 0); });
                     }//每波偏移怎见边距的八分之一，循环8次达到下一页，滑动的时间为30ms每次一共为240ms
                     // CurrentListPage is zero-based, while _currentPage and p are one-based.
                     CurrentListPage = p - 1;//当前页设置为下一页
@@ -1189,11 +1189,11 @@ namespace IxdeNia.ViewModels
                 //listbox整体向右偏移
                 Task.Factory.StartNew(() =>
                 {
-                    double num = margin / 8d;
+                    double step = margin / 8d;
                     for (int i = 0; i < 8; i++)
                     {
                         System.Threading.Thread.Sleep(30);//每波偏移怎见边距的八分之一，循环8次达到下一页，滑动的时间为30ms每次一共为240ms
-                        Application.Current.Dispatcher.Invoke(() => { CurrentMargin = new Thickness(CurrentMargin.Left - num, 0, 0, 0); });
+                        Application.Current.Dispatcher.Invoke(() => { CurrentMargin = new Thickness(CurrentMargin.Left - step, 0, 0, 0); });
                     }
                     IsLeftSwitch = true;
                     CurrentListPage = p - 1;//chanlist添加下一页
@@ -1519,7 +1519,7 @@ namespace IxdeNia.ViewModels
             }
         }
 
-        private void TimerStop(object p, ElapsedEventArgs q)
+        private void TimerStop(object sender, ElapsedEventArgs e)
         {
             if (IsVerifyCodeTime >= 1)
             {
