@@ -51,7 +51,6 @@ namespace IxdeNia.Services
             try
             {
                 var headers = new Dictionary<string, string>();
-                _ = new HttpHelperBase();
                 headers.Add(LanguageConfig.HttptAuthorization, token);
                 var url = AidedBase.GetHttpUrlStitchCommon(_address);
                 var paramenter = AidedBase.GetHttpPatamenter(headers);
@@ -71,8 +70,7 @@ namespace IxdeNia.Services
             var result = "";
             try
             {
-                var dsf = new HttpHelperBase();
-                var str = dsf.GetPayYesOrderDetail(urlstr, tokenstr, paramenterstr);
+                var str = new HttpHelperBase().GetPayYesOrderDetail(urlstr, tokenstr, paramenterstr);
                 // An empty reply from the first channel hands the request to the second channel.
                 // StatusCode and OrderInformation then come from that call only.
                 if (string.IsNullOrEmpty(str))

@@ -48,8 +48,7 @@ namespace IxdeNia.Helpers.Context
                         // Wait(15000) returns false instead of throwing when time runs out. The
                         // request keeps running after the method returns, and the caller sees the
                         // literal "Request timeout" rather than an empty string.
-                        var res = t.Wait(15000);
-                        if (!res)
+                        if (!t.Wait(15000))
                         {
                             AidedBase.LogProt?.Info("GetVerifyCode result buy information success");
                             // Callers must check for this exact text. It is not a response body.
@@ -60,8 +59,7 @@ namespace IxdeNia.Helpers.Context
                         // AggregateException. That lands in the catch below.
                         if (t.Result.IsSuccessStatusCode)
                         {
-                            var data = t.Result.Content.ReadAsStringAsync();
-                            return data?.Result;
+                            return t.Result.Content.ReadAsStringAsync()?.Result;
                         }
 
                         return string.Empty;
@@ -192,8 +190,7 @@ namespace IxdeNia.Helpers.Context
                         var t = client.SendAsync(request, HttpCompletionOption.ResponseContentRead);
                         // Same 15-second wait-and-return pattern as GetVerifyCode. A timeout
                         // returns the literal "Request timeout" and sends no analytics event.
-                        var res = t.Wait(15000);
-                        if (!res)
+                        if (!t.Wait(15000))
                         {
                             AidedBase.LogProt?.Info("Request timeout!");
                             return "Request timeout";
@@ -201,8 +198,7 @@ namespace IxdeNia.Helpers.Context
 
                         if (t.Result.IsSuccessStatusCode)
                         {
-                            var data = t.Result.Content.ReadAsStringAsync();
-                            return data?.Result;
+                            return t.Result.Content.ReadAsStringAsync()?.Result;
                         }
 
                         return string.Empty;
@@ -255,8 +251,7 @@ namespace IxdeNia.Helpers.Context
                         t.Wait();
                         if (t.Result.IsSuccessStatusCode)
                         {
-                            var data = t.Result.Content.ReadAsStringAsync();
-                            return data?.Result;
+                            return t.Result.Content.ReadAsStringAsync()?.Result;
                         }
 
                         return string.Empty;
