@@ -72,20 +72,20 @@ namespace IxdeNia.Helpers
         /// All three radii start at 5 until changed by their setters.
         /// </summary>
         internal static CornerRadius WinCornerRadius { get; private set; } = new CornerRadius(5);
-        internal static void SetWinCornerRadius(CornerRadius num)
+        internal static void SetWinCornerRadius(CornerRadius radius)
         {
-            WinCornerRadius = num;
+            WinCornerRadius = radius;
         }
 
         internal static CornerRadius TextboBoxCornerRadius { get; private set; } = new CornerRadius(5);
-        internal static void SetTextboBoxCornerRadius(CornerRadius num)
+        internal static void SetTextboBoxCornerRadius(CornerRadius radius)
         {
-            TextboBoxCornerRadius = num;
+            TextboBoxCornerRadius = radius;
         }
         internal static CornerRadius ButtonCornerRadius { get; private set; } = new CornerRadius(5);
-        internal static void SetButtonCornerRadius(CornerRadius num)
+        internal static void SetButtonCornerRadius(CornerRadius radius)
         {
-            ButtonCornerRadius = num;
+            ButtonCornerRadius = radius;
         }
         #endregion
 
@@ -94,9 +94,9 @@ namespace IxdeNia.Helpers
         /// Title bar height in device-independent units, 44 until changed.
         /// </summary>
         internal static double TitleHeight { get; private set; } = 44;
-        internal static void SetTitleHeight(double num)
+        internal static void SetTitleHeight(double height)
         {
-            TitleHeight = num;
+            TitleHeight = height;
         }
         #endregion
 
@@ -113,22 +113,22 @@ namespace IxdeNia.Helpers
         /// bool.TryParse ignores case and surrounding whitespace. Any other text, including null,
         /// leaves the current setting unchanged.
         /// </summary>
-        internal static void SetComboCheckedStye(string bo)
+        internal static void SetComboCheckedStye(string text)
         {
-            if (bool.TryParse(bo, out bool b))
+            if (bool.TryParse(text, out bool value))
             {
-                AidedBase.ComboIsCheckedType = b;
+                AidedBase.ComboIsCheckedType = value;
             }
         }
 
         /// <summary>
         /// Same parse rule as SetComboCheckedStye: unparsable text keeps the previous value.
         /// </summary>
-        internal static void SetIsAcceptTerms(string bo)
+        internal static void SetIsAcceptTerms(string text)
         {
-            if (bool.TryParse(bo, out bool b))
+            if (bool.TryParse(text, out bool value))
             {
-                AidedBase.AcceptTerms =b;
+                AidedBase.AcceptTerms =value;
             }
         }
 
