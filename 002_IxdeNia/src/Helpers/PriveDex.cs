@@ -190,9 +190,9 @@ namespace IxdeNia.Helpers
                 // Red and green are tested 20 below their real value, but blue is tested as it is.
                 // Only the test values are shifted. The colour itself is changed only by the
                 // clamps below.
-                int red = (int)BorderColor.R - 20;
-                int Green = (int)BorderColor.G - 20;
-                int Blue = (int)BorderColor.B;
+                int red = BorderColor.R - 20;
+                int Green = BorderColor.G - 20;
+                int Blue = BorderColor.B;
 
                 var colortwo = AidedBase.GetStrColor("#D1D5D9");
                 var colorthree = AidedBase.GetStrColor("#F4F6FD");
@@ -200,7 +200,7 @@ namespace IxdeNia.Helpers
 
                 // Raises G to 45 when the original G is 20 to 64. A G below 20 makes the test
                 // value negative, so it is left unchanged.
-                if ((double)Green < 45 && (double)Green >= 0)
+                if (Green < 45 && Green >= 0)
                 {
                     BorderColor.G = 45;
                     AidedBase.ResetResource("ExitWindowHightColor", BorderColor);
@@ -209,7 +209,7 @@ namespace IxdeNia.Helpers
                 }
 
                 // Blue is a byte, so it is never negative. Any B under 81 is raised to 81.
-                if ((double)(int)Blue < 81 && (int)Blue >= 0)
+                if (Blue < 81 && Blue >= 0)
                 {
                     BorderColor.B = 81;
                     AidedBase.ResetResource("ExitWindowHightColor", BorderColor);
@@ -219,7 +219,7 @@ namespace IxdeNia.Helpers
                 // Same rule as green: an original R of 20 to 64 becomes 45, and an R under 20 is
                 // left alone. For example, #3A5F2C (58, 95, 44) has test values 38, 75 and 44, so
                 // it becomes (45, 95, 81).
-                if ((double)red < 45 && (double)red >= 0)
+                if (red < 45 && red >= 0)
                 {
                     BorderColor.R = 45;
                     AidedBase.ResetResource("ExitWindowHightColor", BorderColor);
@@ -228,9 +228,9 @@ namespace IxdeNia.Helpers
 
                 // Uses the clamped channels. If R is above 222, G above 231 or B above 234, the
                 // accent counts as light and Scroll gets #F4F6FD; otherwise it gets #D1D5D9.
-                if ((double)(int)BorderColor.R > 242.0 - 20 ||
-                    (double)(int)BorderColor.G > 251.0 - 20 ||
-                    (double)(int)BorderColor.B > 254.0 - 20)
+                if (BorderColor.R > 242.0 - 20 ||
+                    BorderColor.G > 251.0 - 20 ||
+                    BorderColor.B > 254.0 - 20)
                 {
                     AidedBase.ResetResource("Scroll", colorthree);
                 }
