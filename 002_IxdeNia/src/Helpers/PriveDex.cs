@@ -72,20 +72,20 @@ namespace IxdeNia.Helpers
         /// All three radii start at 5 until changed by their setters.
         /// </summary>
         internal static CornerRadius WinCornerRadius { get; private set; } = new CornerRadius(5);
-        internal static void SetWinCornerRadius(CornerRadius num)
+        internal static void SetWinCornerRadius(CornerRadius radius)
         {
-            WinCornerRadius = num;
+            WinCornerRadius = radius;
         }
 
         internal static CornerRadius TextboBoxCornerRadius { get; private set; } = new CornerRadius(5);
-        internal static void SetTextboBoxCornerRadius(CornerRadius num)
+        internal static void SetTextboBoxCornerRadius(CornerRadius radius)
         {
-            TextboBoxCornerRadius = num;
+            TextboBoxCornerRadius = radius;
         }
         internal static CornerRadius ButtonCornerRadius { get; private set; } = new CornerRadius(5);
-        internal static void SetButtonCornerRadius(CornerRadius num)
+        internal static void SetButtonCornerRadius(CornerRadius radius)
         {
-            ButtonCornerRadius = num;
+            ButtonCornerRadius = radius;
         }
         #endregion
 
@@ -94,9 +94,9 @@ namespace IxdeNia.Helpers
         /// Title bar height in device-independent units, 44 until changed.
         /// </summary>
         internal static double TitleHeight { get; private set; } = 44;
-        internal static void SetTitleHeight(double num)
+        internal static void SetTitleHeight(double height)
         {
-            TitleHeight = num;
+            TitleHeight = height;
         }
         #endregion
 
@@ -113,22 +113,22 @@ namespace IxdeNia.Helpers
         /// bool.TryParse ignores case and surrounding whitespace. Any other text, including null,
         /// leaves the current setting unchanged.
         /// </summary>
-        internal static void SetComboCheckedStye(string bo)
+        internal static void SetComboCheckedStye(string text)
         {
-            if (bool.TryParse(bo, out bool b))
+            if (bool.TryParse(text, out bool value))
             {
-                AidedBase.ComboIsCheckedType = b;
+                AidedBase.ComboIsCheckedType = value;
             }
         }
 
         /// <summary>
         /// Same parse rule as SetComboCheckedStye: unparsable text keeps the previous value.
         /// </summary>
-        internal static void SetIsAcceptTerms(string bo)
+        internal static void SetIsAcceptTerms(string text)
         {
-            if (bool.TryParse(bo, out bool b))
+            if (bool.TryParse(text, out bool value))
             {
-                AidedBase.AcceptTerms =b;
+                AidedBase.AcceptTerms =value;
             }
         }
 
@@ -190,9 +190,9 @@ namespace IxdeNia.Helpers
                 // Red and green are tested 20 below their real value, but blue is tested as it is.
                 // Only the test values are shifted. The colour itself is changed only by the
                 // clamps below.
-                int red = (int)BorderColor.R - 20;
-                int Green = (int)BorderColor.G - 20;
-                int Blue = (int)BorderColor.B;
+                int red = BorderColor.R - 20;
+                int Green = BorderColor.G - 20;
+                int Blue = BorderColor.B;
 
                 var colortwo = AidedBase.GetStrColor("#D1D5D9");
                 var colorthree = AidedBase.GetStrColor("#F4F6FD");
@@ -200,7 +200,7 @@ namespace IxdeNia.Helpers
 
                 // Raises G to 45 when the original G is 20 to 64. A G below 20 makes the test
                 // value negative, so it is left unchanged.
-                if ((double)Green < 45 && (double)Green >= 0)
+                if (Green < 45 && Green >= 0)
                 {
                     BorderColor.G = 45;
                     AidedBase.ResetResource("ExitWindowHightColor", BorderColor);
@@ -209,7 +209,7 @@ namespace IxdeNia.Helpers
                 }
 
                 // Blue is a byte, so it is never negative. Any B under 81 is raised to 81.
-                if ((double)(int)Blue < 81 && (int)Blue >= 0)
+                if (Blue < 81 && Blue >= 0)
                 {
                     BorderColor.B = 81;
                     AidedBase.ResetResource("ExitWindowHightColor", BorderColor);
@@ -219,7 +219,7 @@ namespace IxdeNia.Helpers
                 // Same rule as green: an original R of 20 to 64 becomes 45, and an R under 20 is
                 // left alone. For example, #3A5F2C (58, 95, 44) has test values 38, 75 and 44, so
                 // it becomes (45, 95, 81).
-                if ((double)red < 45 && (double)red >= 0)
+                if (red < 45 && red >= 0)
                 {
                     BorderColor.R = 45;
                     AidedBase.ResetResource("ExitWindowHightColor", BorderColor);
@@ -228,9 +228,9 @@ namespace IxdeNia.Helpers
 
                 // Uses the clamped channels. If R is above 222, G above 231 or B above 234, the
                 // accent counts as light and Scroll gets #F4F6FD; otherwise it gets #D1D5D9.
-                if ((double)(int)BorderColor.R > 242.0 - 20 ||
-                    (double)(int)BorderColor.G > 251.0 - 20 ||
-                    (double)(int)BorderColor.B > 254.0 - 20)
+                if (BorderColor.R > 242.0 - 20 ||
+                    BorderColor.G > 251.0 - 20 ||
+                    BorderColor.B > 254.0 - 20)
                 {
                     AidedBase.ResetResource("Scroll", colorthree);
                 }
