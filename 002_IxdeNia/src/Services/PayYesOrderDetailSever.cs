@@ -51,6 +51,7 @@ namespace IxdeNia.Services
             try
             {
                 var headers = new Dictionary<string, string>();
+                _ = new HttpHelperBase();
                 headers.Add(LanguageConfig.HttptAuthorization, token);
                 var url = AidedBase.GetHttpUrlStitchCommon(_address);
                 var paramenter = AidedBase.GetHttpPatamenter(headers);
