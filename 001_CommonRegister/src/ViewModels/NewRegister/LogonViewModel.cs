@@ -35,7 +35,7 @@ namespace CommonRegister.ViewModels.NewRegister
         /// <summary>
         /// 是否自动补充账户信息.
         /// </summary>
-        private bool ff;
+        private bool _isAutoFill;
 
         /// <summary>
         /// 注册成功可见
@@ -165,11 +165,11 @@ namespace CommonRegister.ViewModels.NewRegister
         {
             get
             {
-                return ff;
+                return _isAutoFill;
             }
             set
             {
-                ff = value;
+                _isAutoFill = value;
             }
         }
 
@@ -1038,9 +1038,9 @@ namespace CommonRegister.ViewModels.NewRegister
             if (viewControlBase is AccountView)
             {
                 IsAccountCheck = true;
-                if (Window.GetWindow(viewControlBase) is DialogBase vis)
+                if (Window.GetWindow(viewControlBase) is DialogBase window)
                 {
-                    vis.ShowCloseWindow = false;
+                    window.ShowCloseWindow = false;
                 }
                 GetAccountInfos();
                 if (NewRegisterBuyHelper.IsTestEnv || NewRegisterBuyHelper.IsStageEnv)
