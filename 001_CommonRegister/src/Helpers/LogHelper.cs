@@ -15,15 +15,15 @@ namespace CommonRegister.Helpers
         /// <summary>
         /// 是否打开日志
         /// </summary>
-        static bool lw;
+        static bool _isLogTest;
 
         /// <summary>
         /// 记录日志标识，如果为true,才记录耗时的日志内容
         /// </summary>
         public static bool IsLogTest
         {
-            get { return lw; }
-            set { lw = value; }
+            get { return _isLogTest; }
+            set { _isLogTest = value; }
         }
 
         /// <summary>
