@@ -65,7 +65,7 @@ namespace CommonRegister.Views.ViewControls
       // The host is shown through the dispatcher so the visibility change runs on the UI thread.
       this.Dispatcher.Invoke(new Action(() =>
       {
-        js();
+        ShowBrowserHost();
       }));
     }
 
@@ -96,7 +96,7 @@ namespace CommonRegister.Views.ViewControls
       this.gridNavigateError.Visibility = Visibility.Visible;
     }
 
-    private void js()
+    private void ShowBrowserHost()
     {
       this.browserHost.Visibility = Visibility.Visible;
     }
