@@ -24,17 +24,17 @@ namespace CommonRegister.Converters
                 text = value.ToString();
             }
             Visibility result = Visibility.Visible;
-            string text2 = parameter as string;
-            if (text2 == "IsNullOrEmpty")
+            string mode = parameter as string;
+            if (mode == "IsNullOrEmpty")
             {
                 result = (string.IsNullOrEmpty(text) ? Visibility.Visible : Visibility.Collapsed);
             }
-            else if (text2 == "IsNullOrWhiteSpace")
+            else if (mode == "IsNullOrWhiteSpace")
             {
                 // An empty or blank value is hidden but still keeps its layout space.
                 result = (string.IsNullOrWhiteSpace(text) ? Visibility.Hidden : Visibility.Visible);
             }
-            else if (text2 == "PLACEHOLDER_PARAMETER_3" || text2 == "PLACEHOLDER_PARAMETER_4")
+            else if (mode == "PLACEHOLDER_PARAMETER_3" || mode == "PLACEHOLDER_PARAMETER_4")
             {
                 // Reversed sense: an empty value shows the element and a non-empty one hides it,
                 // keeping its space.

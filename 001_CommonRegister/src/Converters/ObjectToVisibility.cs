@@ -38,18 +38,18 @@ namespace CommonRegister.Converters
                     // culture.
                     var parameters = parameter.ToString().Split('|');
                     string parameterString = null;
-                    bool flag = false;
+                    bool isMatched = false;
                     // An empty value matches an empty entry, as in "A||B".
                     for (int i = 0; i < parameters.Length; ++i)
                     {
                         parameterString = parameters[i];
                         if (val.Equals(parameterString, StringComparison.CurrentCultureIgnoreCase))
                         {
-                            flag = true;
+                            isMatched = true;
                             break;
                         }
                     }
-                    if (flag)
+                    if (isMatched)
                     {
                         return Visibility.Visible;
                     }
