@@ -333,12 +333,12 @@ namespace CommonRegister.Helpers
                 {
                     // Reports processor details only on the fallback path. The string is the
                     // ProcessorId plus bitness and a "web" marker, for example "<id>| x64| web".
-                    ManagementClass class1 = new ManagementClass("Win32_Processor");
-                    ManagementObjectCollection moc1 = class1.GetInstances();
+                    ManagementClass processorClass = new ManagementClass("Win32_Processor");
+                    ManagementObjectCollection processors = processorClass.GetInstances();
                     string baoardCode = string.Empty;
                     // When there are several processor instances, the last one enumerated
                     // overwrites the earlier ones.
-                    foreach (ManagementObject mo in moc1)
+                    foreach (ManagementObject mo in processors)
                     {
                         baoardCode = mo["ProcessorId"]?.ToString();
                     }
@@ -391,21 +391,21 @@ namespace CommonRegister.Helpers
 
             if (File.Exists(path))
             {
-                string[] strArray = File.ReadAllLines(path, Encoding.UTF8);
-                for (int index = 0; index < strArray.Length; ++index)
+                string[] lines = File.ReadAllLines(path, Encoding.UTF8);
+                for (int index = 0; index < lines.Length; ++index)
                 {
-                    string str1 = strArray[index];
+                    string line = lines[index];
                     // The value is the text between the last "_" and the last ";" of a line. For
                     // example, "x_AB12;" gives "AB12". Lines without both characters, or with ";"
                     // before "_", are skipped.
-                    int num1 = str1.LastIndexOf("_");
-                    int num2 = str1.LastIndexOf(";");
-                    if (num1 == -1 || num2 == -1 || num2 <= num1)
+                    int underscoreIndex = line.LastIndexOf("_");
+                    int semicolonIndex = line.LastIndexOf(";");
+                    if (underscoreIndex == -1 || semicolonIndex == -1 || semicolonIndex <= underscoreIndex)
                     {
                         continue;
                     }
-                    string str2 = str1.Substring(num1 + 1, num2 - num1 - 1);
-                    if (string.IsNullOrWhiteSpace(str2))
+                    string productParam = line.Substring(underscoreIndex + 1, semicolonIndex - underscoreIndex - 1);
+                    if (string.IsNullOrWhiteSpace(productParam))
                     {
                         continue;
                     }
@@ -413,11 +413,11 @@ namespace CommonRegister.Helpers
                     // is added after "#", so the existing query string is left unchanged.
                     if (url.IndexOf("?") == -1)
                     {
-                        url = url + "?product_param=" + str2;
+                        url = url + "?product_param=" + productParam;
                     }
                     else
                     {
-                        url = url + "#product_param=" + str2;
+                        url = url + "#product_param=" + productParam;
                     }
                     // Only the first line that yields a non-blank value is used.
                     break;
