@@ -165,7 +165,7 @@ namespace CommonRegister.HelpersInternal
                         + "UNREADABLE_25694" + postenc
                         + "UNREADABLE_25716" + headersenc);
                 }
-                catch (Exception dfe)
+                catch (Exception)
                 {
 
                 }
@@ -180,7 +180,7 @@ namespace CommonRegister.HelpersInternal
 
                     LogHelper.WriteLog("UNREADABLE_25738" + datasEnc);
                 }
-                catch (Exception dfe)
+                catch (Exception)
                 {
 
                 }
