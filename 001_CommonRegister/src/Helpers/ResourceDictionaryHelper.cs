@@ -451,14 +451,14 @@ namespace CommonRegister.Helpers
         /// </summary>
         private static void ChangeResource(string resourceName, object resourceValue)
         {
-            ResourceDictionary window = System.Windows.Application.Current.Resources;
-            window.BeginInit();
-            if (window.Contains(resourceName))
+            ResourceDictionary resources = System.Windows.Application.Current.Resources;
+            resources.BeginInit();
+            if (resources.Contains(resourceName))
             {
-                window.Remove(resourceName);
+                resources.Remove(resourceName);
             }
-            window[resourceName] = resourceValue;
-            window.EndInit();
+            resources[resourceName] = resourceValue;
+            resources.EndInit();
         }
 
         /// <summary>

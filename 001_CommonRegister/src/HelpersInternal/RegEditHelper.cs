@@ -131,7 +131,7 @@ namespace CommonRegister.HelpersInternal
         /// <param name="name"></param>
         public static void AddRegisteryDevice(string path, string subkey, string name)
         {
-            string cryTextBox = null;
+            string encryptedName = null;
             try
             {
                 // Creates the path under the machine-wide hive if absent, which needs write rights
@@ -149,9 +149,9 @@ namespace CommonRegister.HelpersInternal
                         // The encrypted name becomes the value name; the stored data is just a
                         // marker, so only the name carries the entry and adding the same device
                         // twice leaves one entry.
-                        cryTextBox = ConvertHelper.AesEncrypt(name);
-                        key.SetValue(cryTextBox, true);
-                        LogHelper.WriteLog($"写入注册表子项:{cryTextBox}");
+                        encryptedName = ConvertHelper.AesEncrypt(name);
+                        key.SetValue(encryptedName, true);
+                        LogHelper.WriteLog($"写入注册表子项:{encryptedName}");
                     }
                 }
             }

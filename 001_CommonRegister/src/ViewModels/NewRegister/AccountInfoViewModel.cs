@@ -294,12 +294,12 @@ namespace CommonRegister.ViewModels.NewRegister
 
             // The refresh parameter is an operation name, not an access token; any string other
             // than the two below does nothing.
-            var token = (string)para;
+            var operation = (string)para;
             var LogOnResponseData = NewRegisterBuyHelper.UserInfo;
             string atoken = string.Empty;
             string ctoken = string.Empty;
 
-            if (token == "GetPermissions")
+            if (operation == "GetPermissions")
             {
                 // The refresh event is recorded even when nobody is signed in; the request event
                 // only when a request follows.
@@ -309,7 +309,7 @@ namespace CommonRegister.ViewModels.NewRegister
                 CommonUrlAction.OnGACollect("AccountPermissions", "RequestPermissions", "");
                 GetAccountPermissions(atoken);
             }
-            else if (token == "GetOrders")
+            else if (operation == "GetOrders")
             {
                 CommonUrlAction.OnGACollect("AccountOrders", "RefreshOrders", "");
                 if (LogOnResponseData == null) return;
