@@ -317,10 +317,10 @@ namespace CommonRegister.ViewModels
                                 if (res == (int)EnumCommonRegisterResultCode.Succeed)
                                 {
                                     System.Threading.Interlocked.Increment(ref iSucceed);
-                                    var totalCount2 = totalCount + beforeDoneCount;
+                                    var runTotalCount = totalCount + beforeDoneCount;
                                     var runSucceedCount=iSucceed + beforeDoneCount;
-                                    RunInfo arg2 = new RunInfo(res, this, runSucceedCount, totalCount2);
-                                    OnVMProgressUpdated(opertype, arg2);
+                                    RunInfo progressInfo = new RunInfo(res, this, runSucceedCount, runTotalCount);
+                                    OnVMProgressUpdated(opertype, progressInfo);
                                 }
                                 else
                                 {

@@ -71,7 +71,7 @@ namespace CommonRegister.ViewModels
         protected virtual void VMProcessEnded(EnumCommonRegisterOperateType operatetype, ViewDataBase viewData)
         {
         }
-        protected virtual void VMResult(EnumResultType resultType, ViewDataBase arg2)
+        protected virtual void VMResult(EnumResultType resultType, ViewDataBase viewData)
         {
         }
         protected virtual void Refresh(object para)

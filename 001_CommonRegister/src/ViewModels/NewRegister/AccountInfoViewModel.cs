@@ -279,9 +279,9 @@ namespace CommonRegister.ViewModels.NewRegister
             }
         }
 
-        protected override void VMResult(EnumResultType resultType, ViewDataBase arg2)
+        protected override void VMResult(EnumResultType resultType, ViewDataBase viewData)
         {
-            base.VMResult(resultType, arg2);
+            base.VMResult(resultType, viewData);
         }
 
         /// <summary>

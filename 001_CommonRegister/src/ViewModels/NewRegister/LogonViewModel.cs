@@ -980,9 +980,9 @@ namespace CommonRegister.ViewModels.NewRegister
         /// Input is enabled again on every result. The view changes are marshalled to the UI
         /// thread, because results can arrive from worker threads.
         /// </summary>
-        protected override void VMResult(EnumResultType resultType, ViewDataBase arg2)
+        protected override void VMResult(EnumResultType resultType, ViewDataBase viewData)
         {
-            base.VMResult(resultType, arg2);
+            base.VMResult(resultType, viewData);
             EnableUI(true);
             LogHelper.WriteLog($"登录结果-{resultType}");
             try

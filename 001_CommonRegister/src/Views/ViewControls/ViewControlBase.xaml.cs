@@ -187,17 +187,17 @@ namespace CommonRegister.Views.ViewControls
         /// viewmodel 操作完成并且有返回结果
         /// </summary>
         /// <param name="resultType"></param>
-        /// <param name="arg2"></param>
-        private void VMResult(EnumResultType resultType, ViewDataBase arg2)
+        /// <param name="viewData"></param>
+        private void VMResult(EnumResultType resultType, ViewDataBase viewData)
         {
             this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
             {
                 try
                 {
-                    // arg2 may be null, so the operation name is read with a null-conditional and
+                    // viewData may be null, so the operation name is read with a null-conditional and
                     // logs empty in that case.
-                    LogHelper.WriteLog(string.Format("{0}:VMResult 回调 OnViewShowResult:resulttype={1},类型为{2}", arg2?.CurrentOperate, resultType, this.GetType()));
-                    this.OnViewShowResult(resultType, arg2);
+                    LogHelper.WriteLog(string.Format("{0}:VMResult 回调 OnViewShowResult:resulttype={1},类型为{2}", viewData?.CurrentOperate, resultType, this.GetType()));
+                    this.OnViewShowResult(resultType, viewData);
                 }
                 catch (Exception ex)
                 {
