@@ -31,16 +31,16 @@ namespace CommonRegister.Converters
 			// is formatted.
 			if (totalDevices <= 0)
 			{
-				return string.Format((string)CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(26816)), used_pcs);
+				return string.Format(CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(26816)), used_pcs);
 			}
-			return string.Format((string)CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(26870)), used_devices, used_pcs);
+			return string.Format(CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(26870)), used_devices, used_pcs);
 		}
 
 		private string TotalInfo(LogonAuthData data)
 		{
 			int total_pcs = data.total_pcs;
 			int totalDevices = data.total_devices;
-			string fallback = (string)CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(21288));
+			string fallback = CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(21288));
 			// With neither limit set, only the fallback resource is shown.
 			if (totalDevices <= 0 && total_pcs <= 0)
 			{
@@ -50,15 +50,15 @@ namespace CommonRegister.Converters
 			// separator string.
 			if (total_pcs <= 0)
 			{
-				return string.Concat(string.Format((string)CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(26950)), totalDevices), ProtectedStrings.Get(17018), fallback);
+				return string.Concat(string.Format(CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(26950)), totalDevices), ProtectedStrings.Get(17018), fallback);
 			}
 			// Both limits set: the same two-value format as the usage text, devices first, then
 			// PCs.
 			if (totalDevices > 0)
 			{
-				return string.Format((string)CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(26870)), totalDevices, total_pcs);
+				return string.Format(CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(26870)), totalDevices, total_pcs);
 			}
-			return string.Format((string)CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(26816)), total_pcs);
+			return string.Format(CommonRegister.HelpersInternal.ViewHelper.GetResource(ProtectedStrings.Get(26816)), total_pcs);
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

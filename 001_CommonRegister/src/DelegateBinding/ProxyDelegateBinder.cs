@@ -33,7 +33,7 @@ namespace DelegateBinding
                 fld = flds[i];
                 mtd = (System.Reflection.MethodInfo)HostModule.ResolveMethod(fld.MetadataToken + 0x06000000);
                 // CreateDelegate throws if the resolved method's signature does not match tp.
-                fld.SetValue(null, (MulticastDelegate)Delegate.CreateDelegate(tp, mtd));
+                fld.SetValue(null, Delegate.CreateDelegate(tp, mtd));
             }
         }
     }

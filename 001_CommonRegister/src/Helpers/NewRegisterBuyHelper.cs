@@ -655,7 +655,7 @@ namespace CommonRegister.Helpers
             else
             {
                 //error message
-                message = (string)CommonRegister.HelpersInternal.ViewHelper.GetResource("IDS_ACCOUNT_LOGON_ERROR_UNKNOWN");
+                message = CommonRegister.HelpersInternal.ViewHelper.GetResource("IDS_ACCOUNT_LOGON_ERROR_UNKNOWN");
             }
 
             var view = new CommonRegister.Views.ViewControls.MessageBoxView(message, label1, label2);

@@ -135,7 +135,7 @@ namespace CommonRegister.Helpers
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 string contentResourceKey = "License_AccountError_Msg", titleResourceKey = "License_AccountError_Title";
-                var view = new MessageBoxView((string)ViewHelper.GetResource(contentResourceKey), (string)ViewHelper.GetResource(titleResourceKey), "");
+                var view = new MessageBoxView(ViewHelper.GetResource(contentResourceKey), ViewHelper.GetResource(titleResourceKey), "");
                 DialogHelper.ShowSingtonDialog(view, 422, "");
                 // "关闭" is recorded every time the dialog closes, even when the user then chooses
                 // to buy. A buy therefore logs two events.

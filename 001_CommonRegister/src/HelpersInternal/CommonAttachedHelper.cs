@@ -157,9 +157,7 @@ namespace CommonRegister.HelpersInternal
         [System.Windows.AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static object GetThirdIcon(DependencyObject obj)
         {
-            // The cast to object is a no-op. It returns the same value as GetDisableIcon's uncast
-            // form.
-            return (object)obj.GetValue(ThirdIconProperty);
+            return obj.GetValue(ThirdIconProperty);
         }
 
         public static void SetThirdIcon(DependencyObject obj, object value)
@@ -170,7 +168,7 @@ namespace CommonRegister.HelpersInternal
         [System.Windows.AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static object GetPressIcon(DependencyObject obj)
         {
-            return (object)obj.GetValue(PressIconProperty);
+            return obj.GetValue(PressIconProperty);
         }
 
         public static void SetPressIcon(DependencyObject obj, object value)
@@ -181,7 +179,7 @@ namespace CommonRegister.HelpersInternal
         [System.Windows.AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static object GetPressCheckIcon(DependencyObject obj)
         {
-            return (object)obj.GetValue(PressCheckIconProperty);
+            return obj.GetValue(PressCheckIconProperty);
         }
 
         public static void SetPressCheckIcon(DependencyObject obj, object value)
@@ -338,7 +336,7 @@ namespace CommonRegister.HelpersInternal
         [System.Windows.AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static object GetIcon2(DependencyObject obj)
         {
-            return (object)obj.GetValue(Icon2Property);
+            return obj.GetValue(Icon2Property);
         }
 
         public static void SetIcon2(DependencyObject obj, object value)
@@ -349,7 +347,7 @@ namespace CommonRegister.HelpersInternal
         [System.Windows.AttachedPropertyBrowsableForType(typeof(FrameworkElement))]
         public static object GetPressIcon2(DependencyObject obj)
         {
-            return (object)obj.GetValue(PressIcon2Property);
+            return obj.GetValue(PressIcon2Property);
         }
 
         public static void SetPressIcon2(DependencyObject obj, object value)

@@ -32,9 +32,9 @@ namespace CommonRegister.HelpersInternal
             {
                 DependencyObject depObj = VisualTreeHelper.GetChild(parent, i); //获取某个子元素
                 //如果得到的该子元素类型为我们所期望的且满足名字的条件时,返回该元素
-                if ((depObj.GetType() == typeof(T)) && ((((T)(object)depObj).Name == childName) || (childName == "")))
+                if ((depObj.GetType() == typeof(T)) && ((((T)depObj).Name == childName) || (childName == "")))
                 {
-                    return (T)(object)depObj;
+                    return (T)depObj;
                 }
                 else //否则,利用递归的方式继续查找
                 {

@@ -104,7 +104,7 @@ namespace CommonRegister.ViewModels
         /// </summary>
         protected void OnVMProcessComplete(EnumCommonRegisterOperateType obj, int res)
         {
-            ViewData.ResultValue = (int)res;
+            ViewData.ResultValue = res;
             LogHelper.WriteLog(string.Format("ViewModel Process Completed: operate={0},Result Code={1},Result Type={2},Class type={3}", obj, res, ViewData.ResultType, GetType()));
             VMActionProcessEnded?.Invoke(obj, ViewData);
         }

@@ -14,9 +14,9 @@ namespace CommonRegister.Views.ViewControls
     {
       InitializeComponent();
 
-      ((FrameworkElement)this.accountRoot).DataContext = ViewModelLocator.Instance.LogonViewModel;
+      this.accountRoot.DataContext = ViewModelLocator.Instance.LogonViewModel;
 
-      ((FrameworkElement)gdinfo).DataContext = ResourceDictionaryHelper.ProductInfo;
+      gdinfo.DataContext = ResourceDictionaryHelper.ProductInfo;
 
       // The test-environment notice starts collapsed in the markup and is shown only when the test
       // account is in use.
