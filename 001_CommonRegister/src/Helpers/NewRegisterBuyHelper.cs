@@ -123,12 +123,12 @@ namespace CommonRegister.Helpers
                     string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, StringResui.TestFlag);
                     if (File.Exists(filePath))
                     {
-                        object fileContent = File.ReadAllText(filePath);
+                        string fileContent = File.ReadAllText(filePath);
                         // Uses the same flag file as the test check, but the expected content has
                         // StringResui.TrueFlag appended after the encrypted version. One file's
                         // content is therefore compared against two different expected strings.
                         string dataInFile = ConvertHelper.AesEncrypt(FileVersionInfo.GetVersionInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, StringResui.DllFileName)).FileVersion, StringResui.Key, StringResui.Vi) + StringResui.TrueFlag;
-                        if ((string)fileContent == dataInFile)
+                        if (fileContent == dataInFile)
                         {
                             _isStageEnv = true;
                         }
