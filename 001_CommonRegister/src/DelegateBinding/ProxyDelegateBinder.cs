@@ -9,10 +9,9 @@ namespace DelegateBinding
         internal static System.Reflection.Module HostModule;
         static ProxyDelegateBinder()
         {
-            var tmp = typeof(ProxyDelegateBinder);
             // Tokens are resolved against this assembly's own module, so BindDelegates works only
             // for types and methods defined here.
-            HostModule = tmp.Assembly.ManifestModule;
+            HostModule = typeof(ProxyDelegateBinder).Assembly.ManifestModule;
 
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

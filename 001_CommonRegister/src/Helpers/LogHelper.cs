@@ -117,8 +117,7 @@ namespace CommonRegister.Helpers
             if (IsLogTest == false) return;
 
             // The six "f" digits give microseconds, e.g. "2020-01-02 03:04:05.123456".
-            var temp = descprition + ":" + "起始时间：" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.ffffff");
-            WriteLog(temp);
+            WriteLog(descprition + ":" + "起始时间：" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.ffffff"));
         }
 
         /// <summary>

@@ -17,8 +17,7 @@ namespace CommonRegister.Helpers
         {
             // Passes the string straight to ConvertHelper.Decrypt, so it follows that method's
             // handling of null and bad input.
-            var decrypt = ConvertHelper.Decrypt(orginstr);
-            return decrypt;
+            return ConvertHelper.Decrypt(orginstr);
         }
     }
 }

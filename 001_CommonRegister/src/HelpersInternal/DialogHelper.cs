@@ -91,7 +91,7 @@ namespace CommonRegister.HelpersInternal
             if (!dialog.IsLoaded)
             {
                 _dicShowing.Add(typeContent, dialog);
-                var b = dialog.ShowDialog();
+                dialog.ShowDialog();
             }
         }
 

@@ -298,8 +298,7 @@ namespace CommonRegister.HelpersInternal
             {
                 status = responseDataTemp.Code;
 
-                TData responseData = responseDataTemp.Data;
-                return responseData;
+                return responseDataTemp.Data;
             }
         }
 
@@ -345,8 +344,7 @@ namespace CommonRegister.HelpersInternal
                 headers.Add("UNREADABLE_20206", "UNREADABLE_20234");
                 headers.Add("UNREADABLE_20270", "UNREADABLE_20300" + token);
 
-                int httpStatus = Get<TData>(linksite, jsonobj, setData, headers);
-                return httpStatus;
+                return Get<TData>(linksite, jsonobj, setData, headers);
             }
             catch (Exception ex)
             {

@@ -1149,7 +1149,6 @@ namespace CommonRegister.ViewModels
         {
             // Returns an image for the given path, or null if it cannot be loaded.
             string fullpath = null;
-            ImageSource iscr = null;
 
             BitmapImage bitImg = null;
             try
@@ -1158,8 +1157,7 @@ namespace CommonRegister.ViewModels
                 if (iconPath.StartsWith("pack://"))
                 {
                     bitImg = new BitmapImage(new Uri(iconPath, UriKind.RelativeOrAbsolute));
-                    iscr = bitImg;
-                    return iscr;
+                    return bitImg;
                 }
 
                 // Other paths are resolved against the folder of the entry executable, not the
@@ -1169,15 +1167,13 @@ namespace CommonRegister.ViewModels
                 if (File.Exists(fullpath))
                 {
                     bitImg = new BitmapImage(new Uri(fullpath, UriKind.RelativeOrAbsolute));
-                    iscr = bitImg;
-                    return iscr;
+                    return bitImg;
                 }
                 else
                 {
                     // If the file does not exist there, the raw path is tried as a URI as well.
                     bitImg = new BitmapImage(new Uri(iconPath, UriKind.RelativeOrAbsolute));
-                    iscr = bitImg;
-                    return iscr;
+                    return bitImg;
                 }
             }
             catch (Exception ex)
