@@ -472,16 +472,16 @@ namespace CommonRegister.HelpersInternal
                     }
                     var keyArray = Encoding.UTF8.GetBytes(key);
                     var toEncryptArray = Encoding.UTF8.GetBytes(value);
-                    byte[] resultArray2;
+                    byte[] resultArray;
                     using (var rDel = new RijndaelManaged())
                     {
                         rDel.IV = !string.IsNullOrEmpty(iv) ? Encoding.UTF8.GetBytes(iv) : Encoding.UTF8.GetBytes(key.Substring(0, 16));
                         rDel.Key = keyArray;
                         rDel.Mode = CipherMode.CBC;
                         rDel.Padding = PaddingMode.PKCS7;
-                        resultArray2 = rDel.CreateEncryptor().TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+                        resultArray = rDel.CreateEncryptor().TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
                     }
-                    res = Convert.ToBase64String(resultArray2, 0, resultArray2.Length);
+                    res = Convert.ToBase64String(resultArray, 0, resultArray.Length);
                 }
             }
             catch
@@ -523,17 +523,17 @@ namespace CommonRegister.HelpersInternal
                         throw new Exception("初始化向量IV必须大于16位");
                     }
                     var keyArray = Encoding.UTF8.GetBytes(key);
-                    var toEncryptArray = Convert.FromBase64String(value);
-                    byte[] resultArray2;
+                    var toDecryptArray = Convert.FromBase64String(value);
+                    byte[] resultArray;
                     using (var rDel = new RijndaelManaged())
                     {
                         rDel.IV = !string.IsNullOrEmpty(iv) ? Encoding.UTF8.GetBytes(iv) : Encoding.UTF8.GetBytes(key.Substring(0, 16));
                         rDel.Key = keyArray;
                         rDel.Mode = CipherMode.CBC;
                         rDel.Padding = PaddingMode.PKCS7;
-                        resultArray2 = rDel.CreateDecryptor().TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+                        resultArray = rDel.CreateDecryptor().TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
                     }
-                    res = Encoding.UTF8.GetString(resultArray2);
+                    res = Encoding.UTF8.GetString(resultArray);
                 }
             }
             catch
