@@ -9,10 +9,9 @@ namespace DelegateBinding
         internal static System.Reflection.Module HostModule;
         static ProxyDelegateBinder()
         {
-            var tmp = typeof(ProxyDelegateBinder);
             // Tokens are resolved against this assembly's own module, so BindDelegates works only
             // for types and methods defined here.
-            HostModule = tmp.Assembly.ManifestModule;
+            HostModule = typeof(ProxyDelegateBinder).Assembly.ManifestModule;
 
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -33,7 +32,7 @@ namespace DelegateBinding
                 fld = flds[i];
                 mtd = (System.Reflection.MethodInfo)HostModule.ResolveMethod(fld.MetadataToken + 0x06000000);
                 // CreateDelegate throws if the resolved method's signature does not match tp.
-                fld.SetValue(null, (MulticastDelegate)Delegate.CreateDelegate(tp, mtd));
+                fld.SetValue(null, Delegate.CreateDelegate(tp, mtd));
             }
         }
     }

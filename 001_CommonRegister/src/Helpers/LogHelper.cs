@@ -15,15 +15,15 @@ namespace CommonRegister.Helpers
         /// <summary>
         /// 是否打开日志
         /// </summary>
-        static bool lw;
+        static bool _isLogTest;
 
         /// <summary>
         /// 记录日志标识，如果为true,才记录耗时的日志内容
         /// </summary>
         public static bool IsLogTest
         {
-            get { return lw; }
-            set { lw = value; }
+            get { return _isLogTest; }
+            set { _isLogTest = value; }
         }
 
         /// <summary>
@@ -117,8 +117,7 @@ namespace CommonRegister.Helpers
             if (IsLogTest == false) return;
 
             // The six "f" digits give microseconds, e.g. "2020-01-02 03:04:05.123456".
-            var temp = descprition + ":" + "起始时间：" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.ffffff");
-            WriteLog(temp);
+            WriteLog(descprition + ":" + "起始时间：" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.ffffff"));
         }
 
         /// <summary>

@@ -165,7 +165,7 @@ namespace CommonRegister.HelpersInternal
                         + "UNREADABLE_25694" + postenc
                         + "UNREADABLE_25716" + headersenc);
                 }
-                catch (Exception dfe)
+                catch (Exception)
                 {
 
                 }
@@ -180,7 +180,7 @@ namespace CommonRegister.HelpersInternal
 
                     LogHelper.WriteLog("UNREADABLE_25738" + datasEnc);
                 }
-                catch (Exception dfe)
+                catch (Exception)
                 {
 
                 }
@@ -298,8 +298,7 @@ namespace CommonRegister.HelpersInternal
             {
                 status = responseDataTemp.Code;
 
-                TData responseData = responseDataTemp.Data;
-                return responseData;
+                return responseDataTemp.Data;
             }
         }
 
@@ -345,8 +344,7 @@ namespace CommonRegister.HelpersInternal
                 headers.Add("UNREADABLE_20206", "UNREADABLE_20234");
                 headers.Add("UNREADABLE_20270", "UNREADABLE_20300" + token);
 
-                int httpStatus = Get<TData>(linksite, jsonobj, setData, headers);
-                return httpStatus;
+                return Get<TData>(linksite, jsonobj, setData, headers);
             }
             catch (Exception ex)
             {

@@ -104,7 +104,7 @@ namespace CommonRegister.ViewModels
         /// </summary>
         protected void OnVMProcessComplete(EnumCommonRegisterOperateType obj, int res)
         {
-            ViewData.ResultValue = (int)res;
+            ViewData.ResultValue = res;
             LogHelper.WriteLog(string.Format("ViewModel Process Completed: operate={0},Result Code={1},Result Type={2},Class type={3}", obj, res, ViewData.ResultType, GetType()));
             VMActionProcessEnded?.Invoke(obj, ViewData);
         }
@@ -317,10 +317,10 @@ namespace CommonRegister.ViewModels
                                 if (res == (int)EnumCommonRegisterResultCode.Succeed)
                                 {
                                     System.Threading.Interlocked.Increment(ref iSucceed);
-                                    var totalCount2 = totalCount + beforeDoneCount;
+                                    var runTotalCount = totalCount + beforeDoneCount;
                                     var runSucceedCount=iSucceed + beforeDoneCount;
-                                    RunInfo arg2 = new RunInfo(res, this, runSucceedCount, totalCount2);
-                                    OnVMProgressUpdated(opertype, arg2);
+                                    RunInfo progressInfo = new RunInfo(res, this, runSucceedCount, runTotalCount);
+                                    OnVMProgressUpdated(opertype, progressInfo);
                                 }
                                 else
                                 {

@@ -35,7 +35,7 @@ namespace CommonRegister.ViewModels.NewRegister
         /// <summary>
         /// 是否自动补充账户信息.
         /// </summary>
-        private bool ff;
+        private bool _isAutoFill;
 
         /// <summary>
         /// 注册成功可见
@@ -165,11 +165,11 @@ namespace CommonRegister.ViewModels.NewRegister
         {
             get
             {
-                return ff;
+                return _isAutoFill;
             }
             set
             {
-                ff = value;
+                _isAutoFill = value;
             }
         }
 
@@ -980,9 +980,9 @@ namespace CommonRegister.ViewModels.NewRegister
         /// Input is enabled again on every result. The view changes are marshalled to the UI
         /// thread, because results can arrive from worker threads.
         /// </summary>
-        protected override void VMResult(EnumResultType resultType, ViewDataBase arg2)
+        protected override void VMResult(EnumResultType resultType, ViewDataBase viewData)
         {
-            base.VMResult(resultType, arg2);
+            base.VMResult(resultType, viewData);
             EnableUI(true);
             LogHelper.WriteLog($"登录结果-{resultType}");
             try
@@ -1038,9 +1038,9 @@ namespace CommonRegister.ViewModels.NewRegister
             if (viewControlBase is AccountView)
             {
                 IsAccountCheck = true;
-                if (Window.GetWindow(viewControlBase) is DialogBase vis)
+                if (Window.GetWindow(viewControlBase) is DialogBase window)
                 {
-                    vis.ShowCloseWindow = false;
+                    window.ShowCloseWindow = false;
                 }
                 GetAccountInfos();
                 if (NewRegisterBuyHelper.IsTestEnv || NewRegisterBuyHelper.IsStageEnv)
